@@ -1,0 +1,15 @@
+namespace NorroRio.ProjectARC.Controls.TrendGraph
+{
+    /// <summary>
+    /// Implicit numbering, with None equal to 0.
+    /// </summary>
+    public enum CursorStatus
+    {
+        None,
+        CursorA,
+        CursorB,
+        SameTime,
+        Normalized,
+        Reversed,
+    }
+}
