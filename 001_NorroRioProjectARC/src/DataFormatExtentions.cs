@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using C1.Win.C1FlexGrid;
 using NorroRio.ProjectARC.Controls;
 using NorroRio.ProjectARC.Extentions;
-using C1.Win.C1FlexGrid.Extended;
 
 namespace NorroRio.ProjectARC
 {

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using NorroRio.ProjectARC.Controls;
 using System.Drawing.Design;
-using CSLibrary;
 
 namespace NorroRio.ProjectARC
 {

@@ -23,7 +23,7 @@ namespace NorroRio.ProjectARC.Controls
 			private set;
 		}
 
-		public void AddFinishKey(Keys key, bool isCommit)
+		public void AddFinishKey(Keys key, bool isCommit = true)
 		{
 			_finishKeys[key] = isCommit;
 		}

@@ -78,7 +78,7 @@ namespace NorroRio.ProjectARC.Extentions
         /// <param name="targetItem">対象値</param>
         /// <param name="converter">enumからT型に変換するオブジェクト</param>
         /// <returns>引数の targetItem　に一致する値</returns>
-        public static TEnum GetEnumItem<TEnum, T>(T targetItem, Func<TEnum, T> converter) where T : IComparable
+        public static TEnum GetEnumItem<TEnum, T>(this T targetItem, Func<TEnum, T> converter) where T : IComparable
         {
             foreach (TEnum item in Enum.GetValues(typeof(TEnum)))
             {

@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Management;
 using NorroRio.IO;
-using NorroRio.ProjectARC.General;
 using Resources = NorroRio.ProjectARC.Properties.Resources;
 using System.Xml.Serialization;
 

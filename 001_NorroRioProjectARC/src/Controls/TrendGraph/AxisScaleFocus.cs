@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
-using NorroRio.DrawingExtensions;
 using System.Windows.Forms;
 using NorroRio.Extensions;
 
@@ -28,7 +27,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             private AxisScaleFocus _focus;
             private AxisScale Axis { get { return _focus._axisScale; } }
 
-            public Cursor WidthChangeCursor { get { return Cursors.SizeWE; } }
+            public System.Windows.Forms.Cursor WidthChangeCursor { get { return System.Windows.Forms.Cursors.SizeWE; } }
 
             public HorizontalFocus(AxisScaleFocus focus)
             {
@@ -80,7 +79,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             private AxisScaleFocus _focus;
             private AxisScale Axis { get { return _focus._axisScale; } }
 
-            public Cursor WidthChangeCursor { get { return Cursors.SizeNS; } }
+            public System.Windows.Forms.Cursor WidthChangeCursor { get { return System.Windows.Forms.Cursors.SizeNS; } }
 
             public VerticalFocus(AxisScaleFocus focus)
             {
@@ -126,7 +125,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         private interface IOrientationFocus
         {
-            Cursor WidthChangeCursor { get; }
+            System.Windows.Forms.Cursor WidthChangeCursor { get; }
 
             bool IsSizeChangePos(Point location);
             Point RoundingCurrent(Point point);
@@ -195,7 +194,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             _action = FocusAction.None;
             _actionStart = null;
             _actionCurrent = null;
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             _parent.Invalidate();
         }
 
@@ -211,7 +210,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                     // The width at press time is kept so each move applies the whole offset from
                     // the press point to the same base.
                     _baseWidth = _axisScale.Width;
-                    Cursor.Current = OrientationFocus.WidthChangeCursor;
+                    System.Windows.Forms.Cursor.Current = OrientationFocus.WidthChangeCursor;
                 }
                 else
                 {

@@ -6,8 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using NorroRio.Extensions;
 using System.ComponentModel;
-using NorroRio.ProjectARC.Controls.Charts;
-using NorroRio.ProjectARC.ComponentModel;
 
 namespace NorroRio.ProjectARC.Controls.TrendGraph
 {

@@ -343,10 +343,15 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             if (e.Button == MouseButtons.Right)
             {
-                // ContextMenuStrip.Show needs screen coordinates, so the chart-relative point is
-                // converted first.
-                ContextMenu.Show(_parent.PointToScreen(e.Location));
+                ShowContext(e);
             }
+        }
+
+        public virtual void ShowContext(MouseEventArgs e)
+        {
+            // ContextMenuStrip.Show needs screen coordinates, so the chart-relative point is
+            // converted first.
+            ContextMenu.Show(_parent.PointToScreen(e.Location));
         }
 
         public override void MouseMove(MouseEventArgs e)

@@ -404,7 +404,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 TextChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("Text"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         /// <summary>
         /// A fixed default so that ShouldSerializeTime can tell an untouched time apart from a set
@@ -448,7 +448,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 TimeChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("Time"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
         public MessagePosition Position
@@ -519,7 +519,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 FontChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("Font"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         /// <summary>
         /// Null means the collection color is inherited. Assigning BackColor always stores an
@@ -561,7 +561,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 BackColorChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("BackColor"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         public Color? SourceForeColor { get; private set; }
         public Color ForeColor
@@ -596,7 +596,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 ForeColorChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("ForeColor"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         [DefaultValue(DefaultVisible)]
         public bool Visible
@@ -622,7 +622,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 VisibleChanged(this, e);
             }
-            OnPropertyChanged(new PropertyChangedEventArgs("Visible"));
+            OnPropertyChanged(new PropertyChangedEventArgs(false));
         }
         public abstract MessageType Type { get; }
         public abstract MessageInfo CreateClone();

@@ -123,7 +123,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                         return trendGraph.AxisTime.StartTime;
 
                 case PrintSpan.Display:
-                    if (trendGraph.AxisTime.AxisType == AxisTimeType.Static)
+                    if (trendGraph.AxisTime.AxisType == AxisTimeType.DataCount)
                         return trendGraph.AxisTime.StartTime + TimeSpan.FromSeconds(trendGraph.AxisTime.CalcOffset());
                     else
                         return trendGraph.AxisTime.StartTime;
@@ -145,7 +145,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             switch (this.Span)
             {
                 case PrintSpan.All:
-                    if (trendGraph.AxisTime.AxisType == AxisTimeType.Static)
+                    if (trendGraph.AxisTime.AxisType == AxisTimeType.DataCount)
                         return trendGraph.AxisTime.StartTime + TimeSpan.FromSeconds(trendGraph.AxisTime.DataInterval.TotalSeconds * trendGraph.AxisTime.DataCount);
                     else
                         return trendGraph.AxisTime.EndTime;
@@ -154,13 +154,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                     Cursor endCursor = trendGraph.Cursors.GetEndCursor();
                     if (endCursor != null)
                         return endCursor.Time ?? trendGraph.AxisTime.EndTime;
-                    else if (trendGraph.AxisTime.AxisType == AxisTimeType.Static)
+                    else if (trendGraph.AxisTime.AxisType == AxisTimeType.DataCount)
                         return trendGraph.AxisTime.StartTime + TimeSpan.FromSeconds(trendGraph.AxisTime.DataInterval.TotalSeconds * trendGraph.AxisTime.DataCount);
                     else
                         return trendGraph.AxisTime.EndTime;
 
                 case PrintSpan.Display:
-                    if (trendGraph.AxisTime.AxisType == AxisTimeType.Static)
+                    if (trendGraph.AxisTime.AxisType == AxisTimeType.DataCount)
                         return this.GetStartTime(trendGraph) + TimeSpan.FromSeconds(trendGraph.AxisTime.DataInterval.TotalSeconds * trendGraph.AxisTime.GetAxisLength());
                     else
                         return this.GetStartTime(trendGraph) + trendGraph.AxisTime.Display;

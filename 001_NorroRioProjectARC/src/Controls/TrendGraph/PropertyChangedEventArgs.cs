@@ -9,9 +9,9 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
     {
         public bool IsLayoutProp { get; private set; }
 
-        public PropertyChangedEventArgs(bool isLayoutProp)
+        public PropertyChangedEventArgs(bool affectsLayout)
         {
-            IsLayoutProp = isLayoutProp;
+            IsLayoutProp = affectsLayout;
         }
     }
 }

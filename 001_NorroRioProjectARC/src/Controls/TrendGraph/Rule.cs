@@ -68,7 +68,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (AxisScaleNameChanged != null) AxisScaleNameChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         /// <summary>目盛り線を描画する RuleInterval 列挙型の値のビット 値を取得または設定します。　既定値は RuleInterval.Standard です。</summary>
@@ -100,7 +100,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (ScaleIntervalChanged != null) ScaleIntervalChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         #endregion
@@ -137,7 +137,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (MajorScaleColorChanged != null) MajorScaleColorChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         protected static Color DefaultMinorScaleColor
@@ -170,7 +170,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (MinorScaleColorChanged != null) MinorScaleColorChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         #endregion
@@ -206,7 +206,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (TimeIntervalChanged != null) TimeIntervalChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         protected static Color DefaultMajorTimeColor
@@ -239,7 +239,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (MajorTimeColorChanged != null) MajorTimeColorChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         protected static Color DefaultMinorTimeColor
@@ -272,7 +272,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             if (MinorTimeColorChanged != null) MinorTimeColorChanged(this, e);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(invalidate: false));
+            OnPropertyChanged(new PropertyChangedEventArgs(affectsLayout: false));
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using NorroRio.ProjectARC.Controls.TrendGraph.PlotAreaParts.XAxisPart;
 
 namespace NorroRio.ProjectARC.Controls.TrendGraph
 {

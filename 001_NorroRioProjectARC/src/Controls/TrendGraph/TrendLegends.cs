@@ -1,4 +1,3 @@
-using NorroRio.Drawing;
 using NorroRio.Extensions;
 using NorroRio.ProjectARC.Properties;
 using System;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Xml.Serialization;
 using NorroRio.ProjectARC.Properties;
-using NorroRio.ProjectARC.Serialization;
 
 namespace NorroRio.ProjectARC.Controls.TrendGraph
 {

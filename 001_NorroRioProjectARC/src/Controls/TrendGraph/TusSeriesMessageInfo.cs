@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
-using NorroRio.ProjectARC.Serialization;
-using Formatter = NorroRio.ProjectARC.Communication.Formatter;
 
 namespace NorroRio.ProjectARC.Controls.TrendGraph
 {
