@@ -217,7 +217,7 @@ namespace NorroRio.ProjectARC.Operation
       var typeRecords = new List<SummaryRecord>();
       if (summarySearchConfig.SearchInformation)
       {
-        typeRecords.AddRange(searchRecords.Where(item => item.EventType == EventType.Normal));
+        typeRecords.AddRange(searchRecords.Where(item => item.EventType == EventType.Information));
       }
       if (summarySearchConfig.SearchWarning)
       {
