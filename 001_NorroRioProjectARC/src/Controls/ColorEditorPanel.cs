@@ -29,9 +29,10 @@ namespace NorroRio.ProjectARC.Controls
             {
                 Type selectColorControlType = _colorUI.GetType();
                 // Replaces the editor service the UI captured during EditValue with this panel, so
-                // later picks reach CloseDropDown here; throws if the private field is not found.
+                // later picks reach CloseDropDown here. Mono's UI has no such field: its editor keeps
+                // the service (this panel) itself.
                 FieldInfo fielInfo = selectColorControlType.GetField("edSvc", BindingFlags.Instance | BindingFlags.NonPublic);
-                fielInfo.SetValue(_colorUI, this);
+                fielInfo?.SetValue(_colorUI, this);
             }
         }
 
@@ -73,8 +74,10 @@ namespace NorroRio.ProjectARC.Controls
             {
                 Type selectColorControlType = _colorUI.GetType();
                 PropertyInfo property = selectColorControlType.GetProperty("Value");
-                // Empty when no UI was hosted or the UI returns no Color.
-                Color? color = property.GetValue(_colorUI, null) as Color?;
+                // Empty when no UI was hosted or the UI returns no Color. Mono's UI has no Value;
+                // its editor keeps the picked colour in a field.
+                Color? color = (property != null ? property.GetValue(_colorUI, null)
+                    : typeof(ColorEditor).GetField("selected_color", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(_editor)) as Color?;
 
                 return color.HasValue ? color.Value : Color.Empty;
             }
@@ -83,13 +86,14 @@ namespace NorroRio.ProjectARC.Controls
 
         private void SetEditorColor(Color color)
         {
-            // Does nothing when no palette is found, so the setter has no effect then.
+            // Does nothing when no palette is found, or under Mono, whose palette has no
+            // SelectedColor, so the setter has no effect then.
             Control palette = GetPalette();
             if (palette != null)
             {
                 Type type = palette.GetType();
                 PropertyInfo property = type.GetProperty("SelectedColor");
-                property.SetValue(palette, color, null);
+                property?.SetValue(palette, color, null);
             }
         }
 
@@ -101,8 +105,8 @@ namespace NorroRio.ProjectARC.Controls
                 Type type = palette.GetType();
                 FieldInfo field = type.GetField("customColors", BindingFlags.Instance | BindingFlags.NonPublic);
                 // Writes the array straight into the palette's private field; the palette reads it
-                // as it is.
-                field.SetValue(palette, customColors);
+                // as it is. Mono's palette has no custom colours, so nothing is written there.
+                field?.SetValue(palette, customColors);
             }
         }
 
@@ -114,7 +118,7 @@ namespace NorroRio.ProjectARC.Controls
                 Type type = palette.GetType();
                 FieldInfo field = type.GetField("customColors", BindingFlags.Instance | BindingFlags.NonPublic);
                 // Gives an empty array when no palette or no colors exist, never null.
-                return (field.GetValue(palette) as Color[] ?? new Color[0]);
+                return (field?.GetValue(palette) as Color[] ?? new Color[0]);
             }
             return new Color[] { };
         }

@@ -117,9 +117,9 @@ namespace NorroRio.ProjectARC.Controls
                 _maxHour = value;
 
                 int nHourValue = time1TextBox.GetInt32Value();
-                // The stored value is rewritten only when IsRanged returns true for it against the
-                // new bounds. After that, the text box's own limit is updated.
-                if (nHourValue.IsRanged(_minHour, _maxHour))
+                // A stored value outside the new bounds is brought to the nearest bound. After that,
+                // the text box's own limit is updated.
+                if (!nHourValue.IsRanged(_minHour, _maxHour))
                 {
                     nHourValue = nHourValue.RoundingRange(_minHour, _maxHour);
                     time1TextBox.SetValue(nHourValue);
@@ -144,7 +144,7 @@ namespace NorroRio.ProjectARC.Controls
 
                 int nHourValue = time1TextBox.GetInt32Value();
                 // Same range check as for MaximumHour, applied after the lower bound changes.
-                if (nHourValue.IsRanged(_minHour, _maxHour))
+                if (!nHourValue.IsRanged(_minHour, _maxHour))
                 {
                     nHourValue = nHourValue.RoundingRange(_minHour, _maxHour);
                     time1TextBox.SetValue(nHourValue);
@@ -169,7 +169,7 @@ namespace NorroRio.ProjectARC.Controls
 
                 int nMiniteValue = time2TextBox.GetInt32Value();
                 // Same range check as for the hour bounds, applied to the minutes part.
-                if (nMiniteValue.IsRanged(_minMinite, _maxMinite))
+                if (!nMiniteValue.IsRanged(_minMinite, _maxMinite))
                 {
                     nMiniteValue = nMiniteValue.RoundingRange(_minMinite, _maxMinite);
                     time2TextBox.SetValue(nMiniteValue);
@@ -194,7 +194,7 @@ namespace NorroRio.ProjectARC.Controls
 
                 int nMiniteValue = time2TextBox.GetInt32Value();
                 // Same range check as for the hour bounds, applied to the minutes part.
-                if (nMiniteValue.IsRanged(_minMinite, _maxMinite))
+                if (!nMiniteValue.IsRanged(_minMinite, _maxMinite))
                 {
                     nMiniteValue = nMiniteValue.RoundingRange(_minMinite, _maxMinite);
                     time2TextBox.SetValue(nMiniteValue);
@@ -219,7 +219,7 @@ namespace NorroRio.ProjectARC.Controls
 
                 int nSecondValue = time3TextBox.GetInt32Value();
                 // Same range check as for the hour bounds, applied to the seconds part.
-                if (nSecondValue.IsRanged(_minSecond, _maxSecond))
+                if (!nSecondValue.IsRanged(_minSecond, _maxSecond))
                 {
                     nSecondValue = nSecondValue.RoundingRange(_minSecond, _maxSecond);
                     time3TextBox.SetValue(nSecondValue);
@@ -244,7 +244,7 @@ namespace NorroRio.ProjectARC.Controls
 
                 int nSecondValue = time3TextBox.GetInt32Value();
                 // Same range check as for the hour bounds, applied to the seconds part.
-                if (nSecondValue.IsRanged(_minSecond, _maxSecond))
+                if (!nSecondValue.IsRanged(_minSecond, _maxSecond))
                 {
                     nSecondValue = nSecondValue.RoundingRange(_minSecond, _maxSecond);
                     time3TextBox.SetValue(nSecondValue);

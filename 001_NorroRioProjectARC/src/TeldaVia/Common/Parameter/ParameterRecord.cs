@@ -532,7 +532,7 @@ namespace TeldaVia.Common.Parameter
         /// <summary>
         /// 檢查目前數值。
         /// </summary>
-        public void Validate() { Validate(GetValue()); }
+        public void Validate() { Validate(Value); }
 
         /// <summary>
         /// 檢查提供數值。
@@ -559,7 +559,7 @@ namespace TeldaVia.Common.Parameter
             var lower = Math.Min(Minimum, Maximum);
             if (!value.IsRanged(lower, upper))
             {
-                string message = string.Format(Resources.Message_InputRange, lower, upper);
+                string message = string.Format(Resources.Message_InputRange, value, lower, upper);
                 ev.Error = new InvalidOperationException(message);
             }
         }

@@ -1,0 +1,99 @@
+using System;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using NorroRio.Controls;
+using NorroRio.ProjectARC.Controls.TrendGraph;
+using NorroRio.ProjectARC.Extentions;
+using Xunit;
+
+namespace NorroRio.ProjectARC.Tests.TrendGraph
+{
+    public class PrintTests
+    {
+        /// <summary>
+        /// Checks the shown dialog, then cancels it. Mono prints nothing without an installed printer, not even into a
+        /// PreviewPrintController: PageSettings.Margins/PaperSize and PreviewPrintController.OnStartPrint throw
+        /// InvalidPrinterException, so the pages themselves are not printed here.
+        /// </summary>
+        static void CheckDialog(Action<PrintOperationDialog> check)
+        {
+            GraphFixture.WhenShown<PrintOperationDialog>(dialog =>
+            {
+                check(dialog);
+                dialog.Controls.OfType<Button>().Single(r => r.DialogResult == DialogResult.Cancel).PerformClick();
+            });
+        }
+
+        [Fact]
+        public void PrintShowsTheDialogWithADocumentOfOnePagePerSpanOfPage()
+        {
+            using (var f = new GraphFixture())
+            {
+                PrintDocument document = null;
+                var landscape = false;
+                CheckDialog(dialog =>
+                {
+                    var radios = dialog.Controls.OfType<RadioButton>().ToArray();
+                    landscape = radios.Single(r => r.Checked).Text == "横";
+                    Assert.All(radios, r => Assert.False(r.Enabled));
+                    document = dialog.Document;
+                });
+                f.Graph.Print(new PrintInfo { Title = "Trend", SpanOfPage = TimeSpan.FromMinutes(25) });
+
+                Assert.True(landscape);
+                Assert.Equal(3, ((TrendPrintDocument)document).GetPages());
+                // The graph is back on its form with its own time axis.
+                Assert.Same(f.Form, f.Graph.Parent);
+                Assert.Equal(TimeSpan.FromHours(1), f.Graph.AxisTime.Display);
+                Assert.Equal(GraphFixture.T0.AddHours(1), f.Graph.AxisTime.EndTime);
+            }
+        }
+
+        [Fact]
+        public void EachPrintSpanTakesItsOwnRangeOfTime()
+        {
+            using (var f = new GraphFixture())
+            {
+                var info = new PrintInfo { SpanOfPage = TimeSpan.FromMinutes(10) };
+                var document = new TrendPrintDocument(f.Graph, info);
+                Assert.Equal(6, document.GetPages());
+
+                info.Span = PrintSpan.Cursors;
+                f.Graph.Cursors.CursorB.Time = GraphFixture.T0.AddMinutes(10);
+                f.Graph.Cursors.CursorA.Time = GraphFixture.T0.AddMinutes(35);
+                Assert.Equal(GraphFixture.T0.AddMinutes(10), info.GetType().GetMethod("GetStartTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(info, new object[] { f.Graph }));
+                Assert.Equal(3, document.GetPages());
+
+                info.Span = PrintSpan.Display;
+                f.Graph.AxisTime.Display = TimeSpan.FromMinutes(20);
+                Assert.Equal(2, document.GetPages());
+
+                info.Span = PrintSpan.Custom;
+                info.StartTime = GraphFixture.T0;
+                info.EndTime = GraphFixture.T0.AddMinutes(5);
+                Assert.Equal(1, document.GetPages());
+
+                f.Graph.AxisTime.AxisType = AxisTimeType.DataCount;
+                f.Graph.AxisTime.DataInterval = TimeSpan.FromSeconds(10);
+                f.Graph.AxisTime.DataCount = 360;
+                info.Span = PrintSpan.All;
+                Assert.Equal(6, document.GetPages());
+
+            }
+        }
+
+        [Fact]
+        public void PrintHardCopyOffersTheWideFormInLandscape()
+        {
+            using (var form = new Form { Width = 400, Height = 300 })
+            {
+                form.Show();
+                string checkedText = null;
+                CheckDialog(dialog => checkedText = dialog.Controls.OfType<RadioButton>().Single(r => r.Checked).Text);
+                form.PrintHardCopy();
+                Assert.Equal("横", checkedText);
+            }
+        }
+    }
+}
