@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using NorroRio.Communication;
-using NorroRio.Communication.Utility;
 using System.Xml.Serialization;
-using NorroRio.CSLibrary;
 using NorroRio.ProjectARC.Recorder.Properties;
 
 namespace NorroRio.ProjectARC.Recorder

@@ -33,7 +33,7 @@ namespace NorroRio.ProjectARC.Recorder
         }
 
         /// <summary>
-        /// Seconds are offered under every licence; day, hour and minute units need the Extended
+        /// Seconds are offered under every licence; day, hour and minute units need the Paid
         /// licence.
         /// </summary>
         public static bool GetLicenseEnabled(this IntervalUnitType type, LicenseType license)
@@ -43,8 +43,8 @@ namespace NorroRio.ProjectARC.Recorder
                 case IntervalUnitType.Date:
                 case IntervalUnitType.Hour:
                 case IntervalUnitType.Minute:
-                    // Any licence other than Extended disables these units.
-                    return license == LicenseType.Extended;
+                    // Any licence other than Paid disables these units.
+                    return license == LicenseType.Paid;
                 case IntervalUnitType.Second:
                     return true;
                 default:
@@ -81,8 +81,8 @@ namespace NorroRio.ProjectARC.Recorder
                     yield return 1;
                     yield return 5;
                     yield return 10;
-                    // Without the Extended licence the second choices stop at 10, giving 1, 5, 10.
-                    if (license == LicenseType.Extended)
+                    // Without the Paid licence the second choices stop at 10, giving 1, 5, 10.
+                    if (license == LicenseType.Paid)
                     {
                         yield return 30;
                     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Globalization;
 using System.Threading;
-using NorroRio.ProjectARC.Common;
 
 namespace NorroRio.ProjectARC.Recorder.Recording
 {
@@ -48,10 +47,10 @@ namespace NorroRio.ProjectARC.Recorder.Recording
         private void UpdateProcess(object state)
         {
             //スレッドのカルチャー設定
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(ProjectARC.Common.AppConfigUtil.Culture);
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(AppConfigUtil.Culture);
 
             //スレッドのUIカルチャー設定
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(ProjectARC.Common.AppConfigUtil.Culture);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(AppConfigUtil.Culture);
 
             // Tasks may overlap when batches arrive fast; the lock keeps their builds and
             // hand-offs to the data map one at a time, though not necessarily in arrival order.
@@ -72,9 +71,9 @@ namespace NorroRio.ProjectARC.Recorder.Recording
                     // channels that were polled.
                     if (!mainDatas.TryGetValue(data.RecordData, out valueObj)) continue;
 
-                    // Stays a None entry with NaN when the value is null or cannot convert to
+                    // Stays a NoData entry with NaN when the value is null or cannot convert to
                     // double.
-                    var entry = DataEntry.GetInstance(DataStatus.None);
+                    var entry = DataEntry.GetInstance(DataStatus.NoData);
                     if (valueObj != null)
                     {
                         var status = data.RecordData.GetStatus(valueObj, primaryDatas);
@@ -114,11 +113,11 @@ namespace NorroRio.ProjectARC.Recorder.Recording
                 #endregion
                 case AlarmType.UpperLimitAlarm:
                     //異常値(Minus,None,Over)時は空
-                    if (status != DataStatus.Read) return AlarmStatus.Empty;
+                    if (status != DataStatus.Normal) return AlarmStatus.Empty;
                     return this.CreateComputerAlarmHStatus(data, alarmConfig);
                 case AlarmType.LowerLimitAlarm:
                     //異常値(Minus,None,Over)時は空
-                    if (status != DataStatus.Read) return AlarmStatus.Empty;
+                    if (status != DataStatus.Normal) return AlarmStatus.Empty;
                     return this.CreateComputerAlarmLStatus(data, alarmConfig);
                 case AlarmType.Non:
                 default:
