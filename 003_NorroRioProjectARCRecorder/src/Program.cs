@@ -53,7 +53,7 @@ namespace NorroRio.ProjectARC.Recorder
         public static GroupStatusManagerForm Start()
         {
             SummaryManager.Instance.InitializeSummaryInfo(
-                SummaryInfo.ReadFile(DirectoryHierarchy.GetSummaryInfoFilePath()), SummaryManager.Instance.ListMax);
+                SummaryInfo.ReadFile(DirectoryHierarchy.GetSummaryInfoFilePath()), LicenseUtil.Info.Recorder.GetRegisterTrendSamples());
 
             var groups = EntryGroupConfig.Load();
             DataStorageThreadManager.Instance.Initialize(groups);

@@ -30,8 +30,7 @@ namespace NorroRio.ProjectARC.Tests.Operation
 
         public OperationTests()
         {
-            var license = (LicenseInfo)Activator.CreateInstance(typeof(LicenseInfo), true);
-            typeof(LicenseUtil).GetField("_license", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, license);
+            TestLicense.Set(LicenseType.Free);
 
             _productDirectoryExisted = Directory.Exists(_productDirectory);
             _oldSummary = File.Exists(_summaryPath) ? File.ReadAllBytes(_summaryPath) : null;

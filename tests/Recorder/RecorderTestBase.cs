@@ -60,10 +60,8 @@ namespace NorroRio.ProjectARC.Tests.Recorder
 
         protected static void SetLicense(LicenseType type)
         {
-            var info = (LicenseInfo)Activator.CreateInstance(typeof(LicenseInfo), true);
-            info.Type = type;
+            var info = TestLicense.Set(type);
             if (type == LicenseType.Paid) info.Recorder.GroupsLimit = RecorderInfo.Paid.DefaultGroupsLimit;
-            typeof(LicenseUtil).GetField("_license", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, info);
         }
 
         /// <summary>Saves a group's data-memory settings (file "rec" in the temp folder) for the start to load.</summary>
