@@ -12,17 +12,19 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
     public class PrintTests
     {
         /// <summary>
-        /// Checks the shown dialog, then cancels it. Mono prints nothing without an installed printer, not even into a
-        /// PreviewPrintController: PageSettings.Margins/PaperSize and PreviewPrintController.OnStartPrint throw
-        /// InvalidPrinterException, so the pages themselves are not printed here.
+        /// Checks the shown dialog, then prints its document with Print into a preview controller (a CUPS printer
+        /// must be installed: Mono asks it for the page settings) and returns the preview pages.
         /// </summary>
-        static void CheckDialog(Action<PrintOperationDialog> check)
+        static Func<PreviewPageInfo[]> PrintFromDialog(Action<PrintOperationDialog> check)
         {
+            var controller = new PreviewPrintController();
             GraphFixture.WhenShown<PrintOperationDialog>(dialog =>
             {
                 check(dialog);
-                dialog.Controls.OfType<Button>().Single(r => r.DialogResult == DialogResult.Cancel).PerformClick();
+                dialog.Document.PrintController = controller;
+                dialog.Controls.OfType<Button>().Single(r => r.DialogResult == DialogResult.OK).PerformClick();
             });
+            return controller.GetPreviewPageInfo;
         }
 
         [Fact]
@@ -32,7 +34,7 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             {
                 PrintDocument document = null;
                 var landscape = false;
-                CheckDialog(dialog =>
+                var pages = PrintFromDialog(dialog =>
                 {
                     var radios = dialog.Controls.OfType<RadioButton>().ToArray();
                     landscape = radios.Single(r => r.Checked).Text == "横";
@@ -43,6 +45,9 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
 
                 Assert.True(landscape);
                 Assert.Equal(3, ((TrendPrintDocument)document).GetPages());
+                Assert.Equal(3, pages().Length);
+                // Each page draws the temperature series of its own span.
+                Assert.All(pages(), r => Assert.True(GraphFixture.Count(new System.Drawing.Bitmap(r.Image), System.Drawing.Color.Red, new System.Drawing.Rectangle(System.Drawing.Point.Empty, r.Image.Size)) > 0));
                 // The graph is back on its form with its own time axis.
                 Assert.Same(f.Form, f.Graph.Parent);
                 Assert.Equal(TimeSpan.FromHours(1), f.Graph.AxisTime.Display);
@@ -90,9 +95,10 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             {
                 form.Show();
                 string checkedText = null;
-                CheckDialog(dialog => checkedText = dialog.Controls.OfType<RadioButton>().Single(r => r.Checked).Text);
+                var pages = PrintFromDialog(dialog => checkedText = dialog.Controls.OfType<RadioButton>().Single(r => r.Checked).Text);
                 form.PrintHardCopy();
                 Assert.Equal("横", checkedText);
+                Assert.Single(pages());
             }
         }
     }
