@@ -63,7 +63,7 @@ namespace NorroRio.ProjectARC.Recorder.Recording
 
         public string ToString(string format)
         {
-            // The status decides how the value is shown, so a non-Read status can print something
+            // The status decides how the value is shown, so a non-Normal status can print something
             // other than the number.
             return this.Status.ToDisplay(this.Data, format);
         }
