@@ -68,7 +68,7 @@ namespace NorroRio.Controls
         /// <summary>
         /// 入力値を取得する。数値でなければ 0。
         /// </summary>
-        public decimal GetDecimalValue()
+        private decimal GetDecimalValue()
         {
             decimal value;
             return decimal.TryParse(Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value) ? value : 0m;
