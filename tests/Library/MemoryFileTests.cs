@@ -51,8 +51,8 @@ namespace NorroRio.ProjectARC.Tests.Library
                 Assert.Equal(MemoryDataAlarm.Alarm1 | MemoryDataAlarm.Alarm4, last.Datas[1].Alarm);
                 Assert.Equal("DEV", last.Datas[1].Alarm4Type);
 
-                // GetRecordCount counts the data values of all records; LoadRecoeds appends the records again.
-                Assert.Equal(6m, MemoryFile.GetRecordCount(path));
+                // GetRecordCount counts the records; LoadRecoeds appends the records again.
+                Assert.Equal(3m, MemoryFile.GetRecordCount(path));
                 read.LoadRecoeds(File.ReadAllBytes(path));
                 Assert.Equal(6, read.Records.Count);
             }

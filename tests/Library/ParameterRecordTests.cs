@@ -169,6 +169,20 @@ namespace NorroRio.ProjectARC.Tests.Library
         }
 
         [Fact]
+        public void NumbersOfAnyTypeAreWrittenAndReadAndTextThatIsNoNumberGivesZero()
+        {
+            var record = ParameterRecord.Parse("50,,,0,,,,,,,");
+            record.SetValue(80);
+            Assert.Equal(80, record.GetValue());
+            record.DigitValue = 300;
+            Assert.Equal(300.0, record.GetValue<double>());
+            record.SetValue(1.5m, 1);
+            Assert.Equal(15, record.GetValue());
+            record.SetValue("abc");
+            Assert.Equal(0, record.GetValue());
+        }
+
+        [Fact]
         public void TextComesFromTheConverterThenTheDataMapThenTheNumber()
         {
             var record = ParameterRecord.Parse("40,,,1.26,,,,,,2,");

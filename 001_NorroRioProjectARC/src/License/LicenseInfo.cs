@@ -261,7 +261,7 @@ namespace NorroRio.ProjectARC.License {
         /// drivePath is placed inside the WMI object path as the logical disk's DeviceID.
         /// </summary>
         private string GetHardDiskNumber(string drivePath) {
-            ManagementObject mo = new ManagementObject(string.Format("Win32_LogicalDisk=\"{0}", drivePath));
+            ManagementObject mo = new ManagementObject(string.Format("Win32_LogicalDisk=\"{0}\"", drivePath));
             return mo.Properties["VolumeSerialNumber"].Value.ToString();
         }
     }

@@ -169,8 +169,7 @@ namespace NorroRio.ProjectARC.Memory
                 MemoryRecord record = MemoryRecord.Deserialize(this.Header.Data, serializedData, posRecord);
                 posRecord += record.GetSerializeSize();
 
-                // This counts data values across all records, not the records themselves.
-                result += record.Datas.Length;
+                result++;
             }
 
             return result;

@@ -36,6 +36,8 @@ namespace TeldaVia.Common
           // null.
           return (T)converter.ConvertFrom(value);
         }
+
+        return (T)Convert.ChangeType(value, typeof(T));
       }
       catch 
       {
