@@ -28,6 +28,15 @@ namespace NorroRio.ProjectARC.Tests.Controls
         }
 
         [Fact]
+        public void TheAllPortConstructorListsEveryComPort()
+        {
+            using (var combo = new SerialPortComboBox(true, false))
+            {
+                Assert.Equal(256, combo.Items.Count);
+            }
+        }
+
+        [Fact]
         public void InitializeCanSelectTheFirstPresentPort()
         {
             using (var combo = new SerialPortComboBox(false, false) { VisibleUsablePort = true })

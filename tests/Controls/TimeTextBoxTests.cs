@@ -83,5 +83,21 @@ namespace NorroRio.ProjectARC.Tests.Controls
                 Assert.Throws<ArgumentNullException>(() => box.Text = null);
             }
         }
+
+        [Fact]
+        public void EnteringWithTheHoursHiddenFocusesTheMinutes()
+        {
+            using (var form = new Form())
+            {
+                var box = new TimeTextBox { IsShowHour = false };
+                form.Controls.Add(new TextBox());
+                form.Controls.Add(box);
+                form.Show();
+                box.Focus();
+                Application.DoEvents();
+
+                Assert.True(Part(box, 1).Focused);
+            }
+        }
     }
 }

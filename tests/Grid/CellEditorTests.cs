@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Design;
+using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using NorroRio.ComponentOne.Controls;
@@ -109,6 +110,22 @@ namespace NorroRio.ProjectARC.Tests.Grid
                 Assert.Equal(UITypeEditorEditStyle.DropDown, editor.C1EditorGetStyle());
                 Assert.Equal(DeviceCommType.USB, editor.C1EditorGetValue());
                 Assert.Equal("USB", editor.Text);
+            }
+        }
+
+        [Fact]
+        public void ColorComboCellEditorDrawsEachKeptItemInItsOwnColour()
+        {
+            FlexGridEx grid;
+            var editor = new ColorComboCellEditor<DeviceCommType>(v => v.ToString(), v => v == DeviceCommType.Serial ? Color.Red : Color.Blue, v => v != DeviceCommType.Non);
+            using (Host(editor, out grid))
+            using (var bitmap = new Bitmap(100, 16))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                var e = new DrawItemEventArgs(graphics, CellFont, new Rectangle(0, 0, 100, 16), 0, DrawItemState.None);
+                typeof(ComboBox).GetMethod("OnDrawItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { e });
+
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(10, 8).ToArgb());
             }
         }
 
@@ -244,6 +261,20 @@ namespace NorroRio.ProjectARC.Tests.Grid
         }
 
         [Fact]
+        public void EndCellObjectEditorOpensAValueOutOfRangeAtTheNearestEnd()
+        {
+            FlexGridEx grid;
+            var editor = new EndCellObjectEditor();
+            using (Host(editor, out grid))
+            {
+                editor.SetRange(0, 10);
+                editor.C1EditorInitialize(new EndCellObject { Value = 12M }, Attributes());
+
+                Assert.Equal(10M, editor.Value);
+            }
+        }
+
+        [Fact]
         public void FlagsEditorChecksTheSetFlagsAndEditsTheMask()
         {
             FlexGridEx grid;
@@ -289,6 +320,30 @@ namespace NorroRio.ProjectARC.Tests.Grid
 
                 int listHeight = 3 * (cell.Height - editor.Margin.Top);
                 Assert.Equal(cell.Top - listHeight + cell.Height + 4, editor.Top);
+            }
+        }
+
+        [Fact]
+        public void FlagsEditorOverEveryValueLeavesTheZeroValueOutOfTheText()
+        {
+            using (var editor = new FlagsEditor<DeviceCommType>(v => v.ToString()))
+            {
+                Assert.Equal("Serial, Ethernet", editor.C1EditorFormat(DeviceCommType.Serial | DeviceCommType.Ethernet, null));
+            }
+        }
+
+        [Fact]
+        public void FlagsEditorOpensBelowTheCellWhereTheListFitsInAGridLowerOnTheForm()
+        {
+            FlexGridEx grid;
+            var editor = new FlagsEditor<DeviceCommType>(new[] { DeviceCommType.Serial, DeviceCommType.USB, DeviceCommType.Ethernet }, v => v.ToString());
+            using (Host(editor, out grid))
+            {
+                grid.Top = 100;
+                editor.C1EditorInitialize(DeviceCommType.Serial, Attributes());
+                editor.C1EditorUpdateBounds(CellBounds);
+
+                Assert.Equal(CellBounds.Top, editor.Top);
             }
         }
     }

@@ -104,9 +104,7 @@ namespace NorroRio.ProjectARC.Controls
         {
             if (0 <= e.Index)
             {
-                // The index is looked up in the unfiltered enum list, so swatches line up with the
-                // listed items only when the filter keeps every value in order.
-                var value = (T)Enum.GetValues(typeof(T)).GetValue(e.Index);
+                var value = ((Tuple<T, string>)this.Items[e.Index]).Item1;
 
                 Brush foreBrush = null;
                 Brush backBrush = null;

@@ -147,7 +147,7 @@ namespace NorroRio.ProjectARC.Controls
             else
             {
                 this.IsInvalid = false;
-                this.Value = _object.Value;
+                this.Value = _customizer(this, _object.Value);
             }
             this.Select();
         }

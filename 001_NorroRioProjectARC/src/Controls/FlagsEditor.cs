@@ -168,6 +168,8 @@ namespace NorroRio.ProjectARC.Controls
             foreach (T item in this._targets)
             {
                 object target = item;                   // 選択された項目の Key を保持
+                if ((int)target == 0)                   // NonExistent (0 の場合は除外）
+                    continue;
                 if (((int)value & (int)target) == (int)target)
                 {
                     if (string.IsNullOrEmpty(result) == false)  // 区切り判定
@@ -233,7 +235,7 @@ namespace NorroRio.ProjectARC.Controls
                 newRect.Height = this.MaxHeight;
             }
             // 自身のコントロールが親 rect に含まれていなければ上部に位置をずらす.
-            if (!Parent.Bounds.Contains(newRect))
+            if (!Parent.ClientRectangle.Contains(newRect))
             {
                 // When the list would fall outside the parent, it is moved up so its bottom sits 4
                 // pixels below the cell's bottom edge.

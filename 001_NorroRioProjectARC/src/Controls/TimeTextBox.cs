@@ -701,9 +701,8 @@ namespace NorroRio.ProjectARC.Controls
         {
             base.OnEnter(e);
 
-            // Entering the control always puts focus on the hours part, even when hours are
-            // hidden.
-            time1TextBox.Focus();
+            // Entering the control puts focus on the first shown part.
+            (IsShowHour ? time1TextBox : time2TextBox).Focus();
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace NorroRio.ProjectARC.Controls.SerialPortComboBox
             : this(SerialPortComboBoxResource.ParallelPort, SerialPortComboBoxResource.Close, false, true)
         { }
         public SerialPortComboBox(bool visibleAllPort, bool visibleIcon)
-            : this(SerialPortComboBoxResource.ParallelPort, SerialPortComboBoxResource.Close, visibleAllPort, visibleIcon)
+            : this(SerialPortComboBoxResource.ParallelPort, SerialPortComboBoxResource.Close, !visibleAllPort, visibleIcon)
         { }
         public SerialPortComboBox(Icon usableIcon, Icon unUsableIcon)
             : this(usableIcon, unUsableIcon, false, true)
