@@ -101,6 +101,21 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
         }
 
         [Fact]
+        public void ColumnsLayoutPutsThatManyPanelsOnEachRow()
+        {
+            using (var f = new GraphFixture())
+            {
+                var legends = new TrendLegends { TrendGraph = f.Graph, Width = 400, Height = 300, Columns = 2 };
+                f.Form.Controls.Add(legends);
+                using (var image = Snap(legends))
+                {
+                    // The second panel fills the right half of the first row.
+                    Assert.True(GraphFixture.Count(image, Color.Blue, new Rectangle(200, 0, 200, 30)) > 10);
+                }
+            }
+        }
+
+        [Fact]
         public void ColumnsSplitTheWidthAndFloatingPanelsWrapIntoRows()
         {
             using (var f = new GraphFixture())

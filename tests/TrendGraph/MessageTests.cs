@@ -31,6 +31,19 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             return menu.Items[index];
         }
 
+        static void OpenProperty(GraphFixture f, MessageInfo note, Action<MessageEditorDialog> action)
+        {
+            f.Graph.EnabledManual = true;
+            f.Graph.ManualEnables = ManualEnables.Message;
+            f.Refresh();
+            var bounds = note.GetBounds();
+            f.Mouse("OnMouseDown", MouseButtons.Right, new Point(bounds.X + 3, bounds.Y + 3));
+            var focus = (MessageFocus)f.Graph.FocusItem;
+            focus.ContextMenu.Close();
+            GraphFixture.WhenShown(action);
+            MenuItem(focus.ContextMenu, 7).PerformClick();
+        }
+
         [Fact]
         public void SeriesScalePointAndPercentMessagesAddedInCodeAreDrawn()
         {
@@ -201,6 +214,46 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 Assert.Equal(note.Text, f.Graph.Messages[0].Text);
                 Assert.Equal(note.Time, f.Graph.Messages[0].Time);
                 Assert.IsType<EmptyFocus>(f.Graph.FocusItem);
+            }
+        }
+
+        [Fact]
+        public void ANoteCreatedFromThePlotMenuStandsOnTheClickedPoint()
+        {
+            using (var f = new GraphFixture())
+            {
+                f.Graph.EnabledManual = true;
+                f.Graph.ManualEnables = ManualEnables.Message;
+                var at = new Point(300, 200);
+                f.Mouse("OnMouseDown", MouseButtons.Right, at);
+                var plot = (PlotAreaFocus)f.Graph.FocusItem;
+                MenuItem(plot.ContextMenu, 0).PerformClick();
+                plot.ContextMenu.Close();
+                // The new note's box is centred above its point.
+                Assert.InRange(f.Graph.Messages.Single().GetBounds().Bottom, at.Y - 1, at.Y + 1);
+            }
+        }
+
+        [Fact]
+        public void PropertyOfAPointNoteKeepsItAPointNote()
+        {
+            using (var f = new GraphFixture())
+            {
+                var note = Add(f, MessageType.Point, 40, Color.Cyan, m => ((PointMessageInfo)m).Point = 50);
+                OpenProperty(f, note, dialog => ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick());
+                Assert.Equal(50, Assert.IsType<PointMessageInfo>(f.Graph.Messages.Single()).Point);
+            }
+        }
+
+        [Fact]
+        public void PropertyListsEachScaleByItsNumberAndName()
+        {
+            using (var f = new GraphFixture())
+            {
+                var note = Add(f, MessageType.Scale, 20, Color.Cyan, m => { ((ScaleMessageInfo)m).ScaleName = "P"; ((ScaleMessageInfo)m).Value = 10; });
+                string text = null;
+                OpenProperty(f, note, dialog => { text = dialog.Controls.Find("axisScaleComboBox", true).Single().Text; dialog.Close(); });
+                Assert.Equal("[2、P]", text);
             }
         }
     }

@@ -169,5 +169,32 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 }
             }
         }
+
+        [Fact]
+        public void CulledSeriesIsDrawnOnEveryPaint()
+        {
+            using (var f = new GraphFixture())
+            {
+                f.Graph.Series.IsCull = true;
+                using (var image = f.Snap())
+                {
+                    Assert.True(GraphFixture.Count(image, Color.Red, f.Graph.PlotArea.GetBounds()) > 100);
+                }
+            }
+        }
+
+        [Fact]
+        public void CulledVerticalSeriesKeepsTheLineOfAFlatSeries()
+        {
+            using (var f = new GraphFixture(Orientation.Vertical))
+            {
+                f.Graph.Series.IsCull = true;
+                using (var image = f.Snap())
+                {
+                    // The pressure stays at 10, so its line runs straight along the time axis.
+                    Assert.True(GraphFixture.Count(image, Color.Blue, f.Graph.PlotArea.GetBounds()) > 100);
+                }
+            }
+        }
     }
 }

@@ -23,7 +23,11 @@ namespace NorroRio.Extensions
         public static IEnumerable<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
         {
             var keys = new HashSet<TKey>();
-            return source.Where(r => keys.Add(keySelector(r)));
+            foreach (var item in source)
+            {
+                if (keys.Add(keySelector(item)))
+                    yield return item;
+            }
         }
     }
 }

@@ -147,11 +147,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             // コンボボックス初期化
             typeComboBox.ValueMember = "Value";
             typeComboBox.DisplayMember = "Display";
-            // Point is left out of the type choices. A Point message can be loaded into the
-            // location box, but Point cannot be picked from this list.
             typeComboBox.DataSource = Enum.GetValues(typeof(MessageType))
                 .Cast<MessageType>()
-                .Where(r => r != MessageType.Point)
                 .Select(r => new
                 {
                     Value = r,
@@ -173,9 +170,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             var n = 1;
             foreach (var scale in _message.Parent.AxisScales)
             {
-                // Scales are listed by 1-based order, not by name. The first scale shows as the
-                // format filled with 1, the second with 2.
-                scales.Add(Tuple.Create(scale.Name, string.Format(Resources.MessageEditorDialog_ScaleFormat, n)));
+                // Scales are listed by 1-based order and name, e.g. [1、T] for the first scale.
+                scales.Add(Tuple.Create(scale.Name, string.Format(Resources.MessageEditorDialog_ScaleFormat, n, scale.Name)));
                 n++;
             }
             axisScaleComboBox.SetDataSource(scales);

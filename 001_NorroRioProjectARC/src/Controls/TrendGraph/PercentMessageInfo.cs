@@ -63,9 +63,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         protected override float GetPointOfScale()
         {
             int scaleLength = OrientationPainter.GetScaleLength();
-            // The point is shifted 5 percent back. For example, with a length of 400 and a Value
-            // of 50, this gives (400/100)*45 = 180.
-            int scalePoint = (int)((scaleLength / 100F) * (Value - 5));
+            int scalePoint = (int)((scaleLength / 100F) * Value);
             return OrientationPainter.GetAbsoluteScalePoint(scalePoint);
         }
 

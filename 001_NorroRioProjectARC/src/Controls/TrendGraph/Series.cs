@@ -490,11 +490,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
                             var points1 = innerPlotDatas.Zip(yPoints, (r1, r2) => {
                                 return new { Data = r1.Data, Point = painter.CreatePoint(r2, r1.TimePoint) };
                             });
-                            // When IsCull is set, points are thinned to one per whole-pixel X,
-                            // rounding half to even. The X coordinate is the time position only in
-                            // horizontal orientation.
+                            // When IsCull is set, points are thinned to one per whole pixel of the
+                            // time coordinate (X horizontal, Y vertical), rounding half to even.
                             var points = (Collection.IsCull)
-                                ? points1.Distinct(r => Math.Round(r.Point.X, 0, MidpointRounding.ToEven))
+                                ? points1.Distinct(r => Math.Round(Parent.Orientation == Orientation.Horizontal ? r.Point.X : r.Point.Y, 0, MidpointRounding.ToEven))
                                 : points1;
 
                             if (Style != SeriesStyle.None) {

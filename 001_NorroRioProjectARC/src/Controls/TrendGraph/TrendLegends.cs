@@ -1422,12 +1422,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                             lp.Draw(g, layout, cltheight, cpwidth);
 
                             offset.X += lwidth;
-                            // The row wraps when the next panel would reach the right edge. The
-                            // test uses >=, so a panel that ends exactly at ClientWidth also
-                            // starts a new row. With floating-point widths such as ClientWidth /
-                            // Columns, rounding can therefore put the last column of a row onto
-                            // the next row.
-                            if (offset.X + lwidth >= this.ClientWidth)
+                            // The row wraps when the next panel would pass the right edge. A panel
+                            // that ends exactly at ClientWidth stays on the row; the small tolerance
+                            // absorbs float rounding of widths such as ClientWidth / Columns.
+                            if (offset.X + lwidth > this.ClientWidth + 0.001f)
                             {
                                 offset.X = 0;
                                 offset.Y += lheight;
