@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using NorroRio.ProjectARC.Controls.TrendGraph;
 using Xunit;
@@ -90,6 +91,42 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 f.Mouse("OnMouseDown", MouseButtons.Left, f.PointOf(GraphFixture.T0.AddMinutes(10), "T", 50));
                 Assert.Null(f.Graph.Cursors.CursorA.Time);
                 Assert.IsType<PlotAreaFocus>(f.Graph.FocusItem);
+            }
+        }
+
+        [Fact]
+        public void DraggingFromOneMinorTickToAnotherSetsTheirValues()
+        {
+            using (var f = Manual())
+            {
+                var axis = f.Graph.AxisScales[0];
+                axis.Divide = ScaleDivide.Five;
+                f.Refresh();
+                var x = axis.GetBounds().Left + 20;
+                var minors = axis.GetMinorTicks(axis.GetMajorTicks()).ToArray();
+                f.Drag(new Point(x, (int)minors.First().Point), new Point(x, (int)minors.Last().Point));
+                Assert.Equal(4m, axis.Minimum);
+                Assert.Equal(96m, axis.Maximum);
+            }
+        }
+
+        [Fact]
+        public void DraggingAMessageOnAnAxisShowingTheWholePeriodMovesItToTheReleaseTime()
+        {
+            using (var f = Manual())
+            {
+                f.Graph.AxisTime.Display = TimeSpan.Zero;
+                var note = new PercentMessageInfo { Text = "note", Value = 50 };
+                f.Graph.Messages.Add(note);
+                note.Time = GraphFixture.T0.AddMinutes(20);
+                f.Refresh();
+                var bounds = note.GetBounds();
+                var from = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+                f.Mouse("OnMouseDown", MouseButtons.Left, from);
+                f.Mouse("OnMouseUp", MouseButtons.Left, from);
+                f.Drag(from, new Point(from.X + 100, from.Y));
+                var span = f.Graph.AxisTime.GetTimeOfClient(from.X + 100) - f.Graph.AxisTime.GetTimeOfClient(from.X);
+                Assert.Equal(GraphFixture.T0.AddMinutes(20) + span, note.Time, TimeSpan.FromSeconds(10));
             }
         }
     }

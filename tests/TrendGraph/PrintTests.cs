@@ -101,5 +101,21 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 Assert.Single(pages());
             }
         }
+
+        [Fact]
+        public void PrintingTheDisplayOfAScrolledDataCountAxisStartsWhereTheScreenStarts()
+        {
+            using (var f = new GraphFixture())
+            {
+                f.Graph.AxisTime.AxisType = AxisTimeType.DataCount;
+                f.Graph.AxisTime.DataInterval = TimeSpan.FromSeconds(10);
+                f.Graph.AxisTime.DataCount = 1440;
+                f.Refresh();
+                f.Graph.ScrollPosition = 100;
+                var info = new PrintInfo { Span = PrintSpan.Display };
+                var start = info.GetType().GetMethod("GetStartTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(info, new object[] { f.Graph });
+                Assert.Equal(GraphFixture.T0.AddSeconds(1000), start);
+            }
+        }
     }
 }

@@ -1292,7 +1292,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                         {
                             var point = (float)Math.Round(prev.Point + (tickSpan * divideIndex));
                             var shown = _axis.CanDisplay(axisBounds, point);
-                            var value = prev.Value + ((majorTick.Value - prev.Value) / 2);
+                            var value = prev.Value + ((majorTick.Value - prev.Value) * divideIndex / divideCount);
                             yield return new TickInfo(shown, point, value);
 
                             divideIndex++;

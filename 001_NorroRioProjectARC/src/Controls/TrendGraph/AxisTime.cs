@@ -950,9 +950,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             var normalizeStart = GetNormalizeStart();
             var displayEnd = GetDisplayEnd();
-            // The offset is in pixels, but here it is subtracted as seconds. This only lines up
-            // when one pixel equals one second.
-            var offsetTime = time - TimeSpan.FromSeconds(CalcOffset());
+            var offsetTime = time - GetOffsetTime();
             return normalizeStart <= offsetTime && offsetTime <= displayEnd;
         }
 
@@ -960,7 +958,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             var startTime = GetNormalizeStart();
             var displayEnd = GetDisplayEnd();
-            var offset = TimeSpan.FromSeconds(CalcOffset());
+            var offset = GetOffsetTime();
             foreach (var time in times)
             {
                 var offsetTime = time - offset;
@@ -1680,10 +1678,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
           public TimeSpan GetOffsetTime(int offset)
           {
-            // Converts pixels to time as Display divided by the axis length. The integer division
-            // of ticks happens before multiplying by the offset. When Display is zero the result
-            // is zero.
-            return TimeSpan.FromTicks(_axis.Display.Ticks / _axis.GetAxisLength() * offset);
+            // Converts pixels to time as the span the axis shows divided by the axis length, so a
+            // Display of zero (the whole period) counts the whole period. The integer division of
+            // ticks happens before multiplying by the offset.
+            return TimeSpan.FromTicks((_axis.GetDisplayEnd() - _axis.GetNormalizeStart()).Ticks / _axis.GetAxisLength() * offset);
           }
         }
 

@@ -124,7 +124,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
                 case PrintSpan.Display:
                     if (trendGraph.AxisTime.AxisType == AxisTimeType.DataCount)
-                        return trendGraph.AxisTime.StartTime + TimeSpan.FromSeconds(trendGraph.AxisTime.CalcOffset());
+                        return trendGraph.AxisTime.StartTime + trendGraph.AxisTime.GetOffsetTime();
                     else
                         return trendGraph.AxisTime.StartTime;
 
