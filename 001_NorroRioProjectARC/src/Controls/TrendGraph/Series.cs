@@ -488,12 +488,12 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
                             var innerPlotDatas = t1;
                             var yPoints = t3;
                             var points1 = innerPlotDatas.Zip(yPoints, (r1, r2) => {
-                                return new { Data = r1.Data, Point = painter.CreatePoint(r2, r1.TimePoint) };
+                                return new { Data = r1.Data, TimePoint = r1.TimePoint, Point = painter.CreatePoint(r2, r1.TimePoint) };
                             });
                             // When IsCull is set, points are thinned to one per whole pixel of the
-                            // time coordinate (X horizontal, Y vertical), rounding half to even.
+                            // time coordinate, rounding half to even.
                             var points = (Collection.IsCull)
-                                ? points1.Distinct(r => Math.Round(Parent.Orientation == Orientation.Horizontal ? r.Point.X : r.Point.Y, 0, MidpointRounding.ToEven))
+                                ? points1.Distinct(r => Math.Round(r.TimePoint, 0, MidpointRounding.ToEven))
                                 : points1;
 
                             if (Style != SeriesStyle.None) {
