@@ -85,12 +85,7 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             using (var f = new GraphFixture())
             {
                 var axis = f.Graph.AxisTime;
-                axis.AxisType = AxisTimeType.DataCount;
-                axis.DataInterval = TimeSpan.FromSeconds(10);
-                axis.DataCount = 1440;
-                f.Refresh();
-                f.Graph.ScrollPosition = 100;
-                // 100 px of 10 s each: the screen starts at 08:16:40.
+                f.ScrollDataCountAxis();
                 var times = new[] { GraphFixture.T0.AddMinutes(5), f.Graph.GetDisplayEnd().AddMinutes(-1) };
                 Assert.Equal(new[] { false, true }, times.Select(axis.CanDisplayOfOffset));
                 Assert.Equal(new[] { false, true }, axis.CanDisplayOfOffset(times));

@@ -67,6 +67,16 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             return Graph.Orientation == Orientation.Horizontal ? new Point(t, v) : new Point(v, t);
         }
 
+        /// <summary>Turns the time axis to 1440 samples of 10 s and scrolls it 100 px, so that the screen starts at 08:16:40.</summary>
+        public void ScrollDataCountAxis()
+        {
+            Graph.AxisTime.AxisType = AxisTimeType.DataCount;
+            Graph.AxisTime.DataInterval = TimeSpan.FromSeconds(10);
+            Graph.AxisTime.DataCount = 1440;
+            Refresh();
+            Graph.ScrollPosition = 100;
+        }
+
         public void Mouse(string method, MouseButtons button, Point point, int clicks = 1)
         {
             Call(Graph, method, new MouseEventArgs(button, clicks, point.X, point.Y, 0));
@@ -79,9 +89,9 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             Mouse("OnMouseUp", MouseButtons.Left, to);
         }
 
-        public static void Call(object target, string method, params object[] args)
+        public static object Call(object target, string method, params object[] args)
         {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(r => r.GetType()).ToArray(), null).Invoke(target, args);
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(r => r.GetType()).ToArray(), null).Invoke(target, args);
         }
 
         /// <summary>Runs the action on the first open form of type T once a modal loop shows it.</summary>

@@ -191,22 +191,14 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
         {
             using (var f = new GraphFixture())
             {
-                f.Graph.EnabledManual = true;
-                f.Graph.ManualEnables = ManualEnables.Message;
                 var note = AddPercent(f);
                 Add(f, MessageType.Point, 40, Color.Cyan, m => ((PointMessageInfo)m).Point = 50);
-                f.Refresh();
-                var bounds = note.GetBounds();
-                f.Mouse("OnMouseDown", MouseButtons.Right, new Point(bounds.X + 3, bounds.Y + 3));
-                var focus = (MessageFocus)f.Graph.FocusItem;
-                focus.ContextMenu.Close();
                 MessageEditorDialog shown = null;
-                GraphFixture.WhenShown<MessageEditorDialog>(dialog =>
+                OpenProperty(f, note, dialog =>
                 {
                     shown = dialog;
                     ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
                 });
-                MenuItem(focus.ContextMenu, 7).PerformClick();
 
                 Assert.NotNull(shown);
                 Assert.Equal(2, f.Graph.Messages.Count);

@@ -67,7 +67,7 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 info.Span = PrintSpan.Cursors;
                 f.Graph.Cursors.CursorB.Time = GraphFixture.T0.AddMinutes(10);
                 f.Graph.Cursors.CursorA.Time = GraphFixture.T0.AddMinutes(35);
-                Assert.Equal(GraphFixture.T0.AddMinutes(10), info.GetType().GetMethod("GetStartTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(info, new object[] { f.Graph }));
+                Assert.Equal(GraphFixture.T0.AddMinutes(10), GraphFixture.Call(info, "GetStartTime", f.Graph));
                 Assert.Equal(3, document.GetPages());
 
                 info.Span = PrintSpan.Display;
@@ -107,14 +107,9 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
         {
             using (var f = new GraphFixture())
             {
-                f.Graph.AxisTime.AxisType = AxisTimeType.DataCount;
-                f.Graph.AxisTime.DataInterval = TimeSpan.FromSeconds(10);
-                f.Graph.AxisTime.DataCount = 1440;
-                f.Refresh();
-                f.Graph.ScrollPosition = 100;
+                f.ScrollDataCountAxis();
                 var info = new PrintInfo { Span = PrintSpan.Display };
-                var start = info.GetType().GetMethod("GetStartTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(info, new object[] { f.Graph });
-                Assert.Equal(GraphFixture.T0.AddSeconds(1000), start);
+                Assert.Equal(GraphFixture.T0.AddSeconds(1000), GraphFixture.Call(info, "GetStartTime", f.Graph));
             }
         }
     }
