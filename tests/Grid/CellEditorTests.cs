@@ -74,8 +74,7 @@ namespace NorroRio.ProjectARC.Tests.Grid
                 Assert.Equal(UITypeEditorEditStyle.DropDown, editor.C1EditorGetStyle());
                 Assert.Equal(2, editor.C1EditorGetValue());
                 Assert.Equal("two", editor.Text);
-                // A drop-down list has no selected edit text, so the grid shows its own DataMap text.
-                Assert.Equal(string.Empty, editor.C1EditorFormat(2, null));
+                Assert.Equal("two", editor.C1EditorFormat(2, null));
 
                 editor.C1EditorInitialize(null, Attributes());
                 Assert.Equal(-1, editor.SelectedIndex);

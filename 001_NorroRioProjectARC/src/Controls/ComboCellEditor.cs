@@ -53,7 +53,7 @@ namespace NorroRio.ProjectARC.Controls
 
         public string C1EditorFormat(object value, string mask)
         {
-            return this.SelectedText;
+            return this.Text;
         }
 
         public UITypeEditorEditStyle C1EditorGetStyle()
