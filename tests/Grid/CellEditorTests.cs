@@ -216,7 +216,7 @@ namespace NorroRio.ProjectARC.Tests.Grid
                 Assert.True(editor.C1EditorValueIsValid());
                 Assert.Equal(UITypeEditorEditStyle.None, editor.C1EditorGetStyle());
                 Assert.Equal("192.168.0.10", editor.C1EditorGetValue());
-                Assert.Equal("192.168.0.10", editor.C1EditorFormat(null, null));
+                Assert.Equal("10.0.0.1", editor.C1EditorFormat("10.0.0.1", null));
 
                 editor.C1EditorInitialize(null, Attributes());
                 Assert.Equal(string.Empty, editor.C1EditorGetValue());

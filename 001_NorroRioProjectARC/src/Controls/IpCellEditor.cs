@@ -22,8 +22,8 @@ namespace NorroRio.ProjectARC.Controls
 
         public string C1EditorFormat(object value, string mask)
         {
-            // Ignores value and mask and shows the text currently in the box.
-            return Text;
+            // Ignores mask and shows the passed value as text. A null value becomes an empty string.
+            return (value != null) ? value.ToString() : string.Empty;
         }
         public UITypeEditorEditStyle C1EditorGetStyle()
         {
