@@ -24,9 +24,9 @@ namespace NorroRio.ProjectARC.Controls
         #region IC1EmbeddedEditor の実装
 
         /// <summary>
-        /// Ignores the value and mask and formats the picker's current value.
+        /// Ignores the mask and formats the given value.
         /// </summary>
-        public string C1EditorFormat(object value, string mask) { return this.Value.ToString(); }
+        public string C1EditorFormat(object value, string mask) { return Convert.ToString(value); }
 
         public UITypeEditorEditStyle C1EditorGetStyle() { return UITypeEditorEditStyle.DropDown; }
 
