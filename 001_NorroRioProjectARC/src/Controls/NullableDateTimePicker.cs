@@ -462,12 +462,17 @@ namespace NorroRio.ProjectARC.Controls
 		{
 			// The format is restored before base.Value is assigned, so the date shows in the right
 			// pattern. Setting base.Value raises ValueChanged itself, except when the new date
-			// equals the stored one.
+			// equals the stored one; leaving null for that date, it is raised by hand.
 			if (value.HasValue)
 			{
+				bool raiseManually = this.IsNull && base.Value == value.Value;
 				base.CustomFormat = this.GetFormat();
 				this.IsNull = false;
 				base.Value = value.Value;
+				if (raiseManually)
+				{
+					this.OnValueChanged(EventArgs.Empty);
+				}
 			}
 			else
 			{
