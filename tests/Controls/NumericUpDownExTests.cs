@@ -23,6 +23,12 @@ namespace NorroRio.ProjectARC.Tests.Controls
                 number.Text = "1.239";
                 LoseFocus(number);
                 Assert.Equal(1.23m, number.Value);
+
+                // A scaled value past the int range is cut the same way.
+                number.Maximum = 100000000000m;
+                number.Text = "12345678901.239";
+                LoseFocus(number);
+                Assert.Equal(12345678901.23m, number.Value);
             }
         }
 

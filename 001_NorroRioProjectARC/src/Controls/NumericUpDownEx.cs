@@ -63,10 +63,9 @@ namespace NorroRio.ProjectARC.Controls
                 else if ((d * pow % pow) != 0)
                 {
                     // This truncates toward zero rather than rounding, e.g. 1.239 with 2 places
-                    // gives 123 and then 1.23. A scaled value outside the int range throws
-                    // OverflowException.
-                    int i = (int)(d * pow);
-                    d = (decimal)i / pow;
+                    // gives 123 and then 1.23.
+                    decimal i = Math.Truncate(d * pow);
+                    d = i / pow;
 
                     string nextDec = d.ToString();
                     if (this.Text != nextDec)
