@@ -193,7 +193,7 @@ namespace NorroRio.ProjectARC.Tests.Grid
                 Assert.True(editor.C1EditorValueIsValid());
                 Assert.Equal(UITypeEditorEditStyle.None, editor.C1EditorGetStyle());
                 Assert.Equal("12:34:56", editor.C1EditorGetValue());
-                Assert.Equal("12:34:56", editor.C1EditorFormat(null, null));
+                Assert.Equal("01:02:03", editor.C1EditorFormat("01:02:03", null));
 
                 editor.C1EditorInitialize(null, Attributes());
                 Assert.Equal("00:00:00", editor.C1EditorGetValue());

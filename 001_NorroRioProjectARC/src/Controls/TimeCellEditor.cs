@@ -21,7 +21,7 @@ namespace NorroRio.ProjectARC.Controls
 		#endregion
 		#region Methods
 
-		public string C1EditorFormat(object value, string mask) { return this.Text; }
+		public string C1EditorFormat(object value, string mask) { return Convert.ToString(value); }
 		public UITypeEditorEditStyle C1EditorGetStyle() { return UITypeEditorEditStyle.None; }
 		public object C1EditorGetValue() { return this.Text; }
 		public void C1EditorInitialize(object value, IDictionary editorAttributes)
