@@ -42,6 +42,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             : base(defaultColor)
         {
             DefaultPriority = defaultPriority;
+            _priority = defaultPriority;
         }
 
         protected internal virtual bool ShouldSerializePriority()
