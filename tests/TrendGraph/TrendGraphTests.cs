@@ -58,6 +58,14 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 Assert.Equal(100.0, (double)log.GetValueOfClient(p100), 0);
                 // A value with no logarithm goes to the minimum end.
                 Assert.Equal(p1, log.GetPoint(0), 0);
+
+                // Ends given the other way round map points back to the same values.
+                normal.Minimum = 100;
+                normal.Maximum = 0;
+                Assert.Equal(25m, Math.Round(normal.GetValueOfClient(normal.GetPoint(25))));
+                log.Minimum = 1000;
+                log.Maximum = 1;
+                Assert.Equal(100.0, (double)log.GetValueOfClient(log.GetPoint(100)), 0);
             }
         }
 

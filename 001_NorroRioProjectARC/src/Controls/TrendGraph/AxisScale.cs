@@ -1193,8 +1193,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 var orientationPainter = _axis.OrientationPainter;
                 var sCoord = orientationPainter.PointFromClient(axisBounds, point);
-                int majorMinE = GetMajorMin(_axis.Minimum, _axis.Maximum);
-                int majorMaxE = GetMajorMax(_axis.Minimum, _axis.Maximum);
+                var minimum = Min(_axis.Minimum, _axis.Maximum);
+                var maximum = Max(_axis.Minimum, _axis.Maximum);
+                int majorMinE = GetMajorMin(minimum, maximum);
+                int majorMaxE = GetMajorMax(minimum, maximum);
 
                 float spanLength = (float)orientationPainter.GetAxisLength(axisBounds) / (majorMaxE - majorMinE);
                 // This is the inverse of GetPoints. The pixel offset divided by the decade length
@@ -1326,7 +1328,9 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 var sCoord = orientationPainter.PointFromClient(axisBounds, point);
                 // This is the inverse of the linear mapping. With 0 to 1000 on 200 px, an offset
                 // of 50 px returns 250.
-                return _axis.Minimum + ((decimal)sCoord * (_axis.Maximum - _axis.Minimum) / length);
+                var minimum = Min(_axis.Minimum, _axis.Maximum);
+                var maximum = Max(_axis.Minimum, _axis.Maximum);
+                return minimum + ((decimal)sCoord * (maximum - minimum) / length);
             }
         }
 
