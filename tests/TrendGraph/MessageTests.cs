@@ -209,10 +209,12 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
             }
         }
 
-        [Fact]
-        public void ANoteCreatedFromThePlotMenuStandsOnTheClickedPoint()
+        [Theory]
+        [InlineData(Orientation.Horizontal)]
+        [InlineData(Orientation.Vertical)]
+        public void ANoteCreatedFromThePlotMenuStandsOnTheClickedPoint(Orientation orientation)
         {
-            using (var f = new GraphFixture())
+            using (var f = new GraphFixture(orientation))
             {
                 f.Graph.EnabledManual = true;
                 f.Graph.ManualEnables = ManualEnables.Message;
@@ -221,8 +223,13 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 var plot = (PlotAreaFocus)f.Graph.FocusItem;
                 MenuItem(plot.ContextMenu, 0).PerformClick();
                 plot.ContextMenu.Close();
-                // The new note's box is centred above its point.
-                Assert.InRange(f.Graph.Messages.Single().GetBounds().Bottom, at.Y - 1, at.Y + 1);
+                // The new note's box is centred above its point, and its percent is the 0..100 scale's value there.
+                var note = (PercentMessageInfo)f.Graph.Messages.Single();
+                var bounds = note.GetBounds();
+                Assert.InRange(bounds.Bottom, at.Y - 1, at.Y + 1);
+                Assert.InRange(bounds.Left + bounds.Width / 2, at.X - 1, at.X + 1);
+                var scaleValue = (float)f.Graph.AxisScales[0].GetValueOfClient(f.Graph.GetScalePoint(at));
+                Assert.InRange(note.Value, scaleValue - 0.5f, scaleValue + 0.5f);
             }
         }
 

@@ -253,6 +253,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             void TranslateTransform(Graphics g, float offset);
             PointF CreatePoint(float scalePoint, float timePoint);
             int GetAbsoluteScalePoint(int point);
+            int GetRelativeScalePoint(int point);
             int GetScaleLength();
         }
         private class VerticalPainter : IOrientationPainter
@@ -271,13 +272,18 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 return new PointF(scalePoint, timePoint);
             }
             /// <summary>
-            /// Vertical charts already measure scale from the left, so the point is returned
-            /// unchanged.
+            /// Vertical charts measure scale from the left, so the point is offset by the left
+            /// edge of the canvas.
             /// </summary>
             public int GetAbsoluteScalePoint(int point)
             {
                 var bounds = _messageInfo.GetCanvasBounds();
-                return point;
+                return bounds.Left + point;
+            }
+            public int GetRelativeScalePoint(int point)
+            {
+                var bounds = _messageInfo.GetCanvasBounds();
+                return point - bounds.Left;
             }
             public int GetScaleLength()
             {
@@ -308,6 +314,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 var bounds = _messageInfo.GetCanvasBounds();
                 return bounds.Bottom - point;
+            }
+            /// <summary>
+            /// Flipping against the bottom edge is its own inverse.
+            /// </summary>
+            public int GetRelativeScalePoint(int point)
+            {
+                return GetAbsoluteScalePoint(point);
             }
             public int GetScaleLength()
             {

@@ -74,7 +74,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             // 0..100.
             var scalePoint = Parent.GetScalePoint(location);
             float scaleLength = OrientationPainter.GetScaleLength();
-            var value = 100F / (scaleLength / OrientationPainter.GetAbsoluteScalePoint(scalePoint));
+            var value = 100F / (scaleLength / OrientationPainter.GetRelativeScalePoint(scalePoint));
             Value = value.RoundingRange(0F, 100F);
         }
     }

@@ -111,7 +111,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         protected override float GetPointOfScale()
         {
             // The stored Point goes through OrientationPainter for drawing, and SetLocation stores
-            // the result of the same call.
+            // its inverse.
             return OrientationPainter.GetAbsoluteScalePoint(Point);
         }
 
@@ -125,7 +125,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             // Converts the screen location to a scale value through Parent and stores it as Point.
             // Point therefore follows the location, and its setter raises PointChanged.
-            Point = OrientationPainter.GetAbsoluteScalePoint(Parent.GetScalePoint(location));
+            Point = OrientationPainter.GetRelativeScalePoint(Parent.GetScalePoint(location));
         }
     }
 }
