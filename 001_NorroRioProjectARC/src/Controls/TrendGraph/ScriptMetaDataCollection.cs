@@ -44,6 +44,33 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
 			base.RemoveItem(index);
 		}
+		protected override void SetItem(int index, ScriptMetaData item)
+		{
+			var metaData = this[index];
+			if (metaData != null)
+			{
+				metaData.Collection = null;
+				metaData.PropertyChanged -= MetaData_PropertyChanged;
+			}
+
+			base.SetItem(index, item);
+
+			item.Collection = this;
+			item.PropertyChanged += MetaData_PropertyChanged;
+		}
+		protected override void ClearItems()
+		{
+			foreach (var metaData in this)
+			{
+				if (metaData != null)
+				{
+					metaData.Collection = null;
+					metaData.PropertyChanged -= MetaData_PropertyChanged;
+				}
+			}
+
+			base.ClearItems();
+		}
 
 		private void MetaData_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
