@@ -35,6 +35,19 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                     Assert.True(f.Graph.AxisScales[1].GetBounds().Left >= plot.Right);
                     Assert.True(f.Graph.AxisTime.GetBounds().Top >= plot.Bottom);
                 }
+
+                // A series put in place of another through the indexer is drawn in its place.
+                var level = new Series { Name = "Level", AxisScaleName = "T", Color = Color.Green, EqualInterval = TimeSpan.FromSeconds(10) };
+                for (var i = 0; i <= 360; i++)
+                {
+                    level.PlotData.Add(GraphFixture.T0.AddSeconds(10 * i), 50);
+                }
+                f.Graph.Series[0] = level;
+                using (var image = f.Snap())
+                {
+                    Assert.True(GraphFixture.Count(image, Color.Green, f.Graph.PlotArea.GetBounds()) > 100);
+                    Assert.Equal(0, GraphFixture.Count(image, Color.Red, f.Graph.PlotArea.GetBounds()));
+                }
             }
         }
 

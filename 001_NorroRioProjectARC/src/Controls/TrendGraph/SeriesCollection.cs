@@ -448,8 +448,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             if (curRow != null)
             {
                 // The back reference and handlers are cleared here so a removed series no longer
-                // raises this collection's events. ClearItems is not overridden, so Clear leaves
-                // them attached.
+                // raises this collection's events. ClearItems and SetItem detach in the same way.
                 curRow.Collection = null;
 
                 curRow.PropertyChanged -= Series_PropertyChanged;
@@ -457,6 +456,42 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             }
 
             base.RemoveItem(index);
+        }
+
+        protected override void SetItem(int index, Series item)
+        {
+            var curRow = this[index];
+
+            if (curRow != null)
+            {
+                curRow.Collection = null;
+
+                curRow.PropertyChanged -= Series_PropertyChanged;
+                curRow.PlotDataCollectionChanged -= Series_PlotDaraCollectionChanged;
+            }
+
+            base.SetItem(index, item);
+
+            item.Collection = this;
+
+            item.PropertyChanged += Series_PropertyChanged;
+            item.PlotDataCollectionChanged += Series_PlotDaraCollectionChanged;
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (Series r in this)
+            {
+                if (r != null)
+                {
+                    r.Collection = null;
+
+                    r.PropertyChanged -= Series_PropertyChanged;
+                    r.PlotDataCollectionChanged -= Series_PlotDaraCollectionChanged;
+                }
+            }
+
+            base.ClearItems();
         }
 
         void Series_PropertyChanged(object sender, PropertyChangedEventArgs e)
