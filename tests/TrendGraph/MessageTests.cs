@@ -71,6 +71,10 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
                 ((PercentMessageInfo)messages[3]).Value = 80;
                 Assert.True(messages[3].GetBounds().Top < low);
                 Assert.Throws<ArgumentOutOfRangeException>(() => ((PercentMessageInfo)messages[3]).Value = 101);
+
+                // A series note still lets the graph paint while its series has no data yet.
+                f.Temperature.PlotData.Clear();
+                using (f.Snap()) { }
             }
         }
 

@@ -158,15 +158,18 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 {
                     DateTime time = series.ToRoundingTime(this.Time);
                     // Takes the first plot point at or after the rounded time. If none exists, the
-                    // last point is used. Last throws when PlotData is empty.
+                    // last point is used. When PlotData is empty, 0 is returned.
                     var pData = series.PlotData.FirstOrDefault(r => r.Time >= time);
 
                     if (pData == null)
                     {
-                        pData = series.PlotData.Last();
+                        pData = series.PlotData.LastOrDefault();
                     }
 
-                    return scale.GetPoint(pData.Data);
+                    if (pData != null)
+                    {
+                        return scale.GetPoint(pData.Data);
+                    }
                 }
             }
 
