@@ -5,8 +5,8 @@ using System.Windows.Forms.Design;
 namespace NorroRio.ProjectARC.Controls.TrendGraph
 {
     /// <summary>
-    /// Offset and layout for placing a label relative to its anchor point. The setters below only
-    /// store the value and raise no change events.
+    /// Offset and layout for placing a label relative to its anchor point. The setters below
+    /// store the value and raise change events when it changes.
     /// </summary>
     public class TusMessagePosition
     {
@@ -42,6 +42,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 if (_offsetScale != value)
                 {
                     _offsetScale = value;
+                    OnOffsetScaleChanged(EventArgs.Empty);
                 }
             }
         }
@@ -69,6 +70,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 if (_offsetTime != value)
                 {
                     _offsetTime = value;
+                    OnOffsetTimeChanged(EventArgs.Empty);
                 }
             }
         }
@@ -101,6 +103,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 if (_layout != value)
                 {
                     _layout = value;
+                    OnLayoutChanged(EventArgs.Empty);
                 }
             }
         }
@@ -138,8 +141,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         internal bool HasOffset { get { return OffsetScale != DefaultOffsetScale || OffsetTime != DefaultOffsetTime; } }
 
         /// <summary>
-        /// Reset restores the values without raising any events, since the setters do not raise
-        /// them.
+        /// Reset restores the values through the setters, which raise change events for any value
+        /// that changes.
         /// </summary>
         internal virtual void Reset()
         {
