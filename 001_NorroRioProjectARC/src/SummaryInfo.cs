@@ -53,7 +53,7 @@ namespace NorroRio.ProjectARC
             try
             {
                 var parentDirectoryPath = Path.GetDirectoryName(filePath);
-                if (!Directory.Exists(parentDirectoryPath)) Directory.CreateDirectory(parentDirectoryPath);
+                if (!string.IsNullOrEmpty(parentDirectoryPath) && !Directory.Exists(parentDirectoryPath)) Directory.CreateDirectory(parentDirectoryPath);
 
                 // The old file is deleted before writing, so a failed write leaves no file.
                 if (File.Exists(filePath)) File.Delete(filePath);
