@@ -25,8 +25,8 @@ namespace NorroRio.ProjectARC
         {
             get
             {
-                // A shared list is returned; it is refilled on every read, so callers should copy
-                // it before another read or a concurrent add.
+                // A copy of the shared list is returned; the shared list is refilled on every read,
+                // so callers need not copy it before another read or a concurrent add.
                 lock (_syncObject)
                 {
                     // 最新のデータを先頭にして返却
@@ -34,7 +34,7 @@ namespace NorroRio.ProjectARC
 
                     _tempRecords.AddRange(_summaryInfo.Records);
                     _tempRecords.Reverse();
-                    return _tempRecords;
+                    return _tempRecords.ToList();
                 }
             }
         }
