@@ -104,6 +104,12 @@ namespace NorroRio.ProjectARC.Tests.Library
                 mutex.Release();
                 Assert.True(OnOtherThread(() => GlobalMutex.WaitOne(connection, () => { })));
             }
+
+            // An action that throws still releases the mutex for the next waiter.
+            Assert.Throws<InvalidOperationException>(() => GlobalMutex.WaitOne(1000, connection, () => { throw new InvalidOperationException(); }));
+            Assert.True(OnOtherThread(() => GlobalMutex.WaitOne(100, connection, () => { })));
+            Assert.Throws<InvalidOperationException>(() => GlobalMutex.WaitOne(connection, () => { throw new InvalidOperationException(); }));
+            Assert.True(OnOtherThread(() => GlobalMutex.WaitOne(100, connection, () => { })));
         }
     }
 }

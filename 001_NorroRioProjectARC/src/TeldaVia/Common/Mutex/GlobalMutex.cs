@@ -118,10 +118,15 @@ namespace TeldaVia.Common.Mutex
 
         if (isMutex)
         {
-          // If the action throws, ReleaseMutex is skipped and the mutex is released only when it
-          // is closed.
-          action.Invoke();
-          mutex.ReleaseMutex();
+          // If the action throws, ReleaseMutex still runs before the exception leaves this method.
+          try
+          {
+            action.Invoke();
+          }
+          finally
+          {
+            mutex.ReleaseMutex();
+          }
         }
 
         mutex.Close();
@@ -143,13 +148,18 @@ namespace TeldaVia.Common.Mutex
       {
         bool isMutex = mutex.WaitOne();
 
-        if (isMutex)
+        try
         {
-          action.Invoke();
+          if (isMutex)
+          {
+            action.Invoke();
+          }
         }
-
-        // ReleaseMutex runs even when the wait returned false.
-        mutex.ReleaseMutex();
+        finally
+        {
+          // ReleaseMutex runs even when the wait returned false.
+          mutex.ReleaseMutex();
+        }
         mutex.Close();
         return isMutex;
       }
