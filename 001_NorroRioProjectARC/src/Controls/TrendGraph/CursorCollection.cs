@@ -106,6 +106,20 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             base.RemoveItem(index);
         }
 
+        protected override void ClearItems()
+        {
+            foreach (var oldItem in this)
+            {
+                if (oldItem != null)
+                {
+                    oldItem.Collection = null;
+                    oldItem.PropertyChanged -= Cursor_PropertyChanged;
+                }
+            }
+
+            base.ClearItems();
+        }
+
         /// <summary>
         /// The detail of the cursor's change is dropped, and listeners always receive a fresh args
         /// object built with false.

@@ -203,6 +203,19 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             }
             base.RemoveItem(index);
         }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this)
+            {
+                if (item != null)
+                {
+                    item.Collection = null;
+                    item.PropertyChanged -= Message_PropertyChanged;
+                }
+            }
+            base.ClearItems();
+        }
         #endregion
         private void Message_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {

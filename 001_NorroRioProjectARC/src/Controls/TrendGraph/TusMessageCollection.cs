@@ -187,6 +187,19 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             base.RemoveItem(index);
         }
 
+        protected override void ClearItems()
+        {
+            foreach (var message in this)
+            {
+                if (message != null)
+                {
+                    message.Collection = null;
+                    message.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(Message_PropertyChanged);
+                }
+            }
+            base.ClearItems();
+        }
+
         public event EventHandler FontChanged;
 
         protected virtual void OnFontChanged(EventArgs e)
