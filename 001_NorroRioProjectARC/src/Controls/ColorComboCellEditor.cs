@@ -159,7 +159,7 @@ namespace NorroRio.ProjectARC.Controls
         /// <returns>選択された項目の表示文字です。</returns>
         public string C1EditorFormat(object value, string mask)
         {
-            return this.SelectedText;
+            return this.Text;
         }
 
         /// <summary>
