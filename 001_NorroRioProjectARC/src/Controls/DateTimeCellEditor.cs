@@ -24,7 +24,7 @@ namespace NorroRio.ProjectARC.Controls
 		/// <summary>
 		/// Only the date part is shown, so the time of day is not visible in the cell.
 		/// </summary>
-		public string C1EditorFormat(object value, string mask) { return this.Value.ToShortDateString(); }
+		public string C1EditorFormat(object value, string mask) { return (value != null) ? ((DateTime)value).ToShortDateString() : string.Empty; }
 		public UITypeEditorEditStyle C1EditorGetStyle() { return UITypeEditorEditStyle.DropDown; }
 		public object C1EditorGetValue() { return this.Value; }
 		public void C1EditorInitialize(object value, IDictionary editorAttributes)
