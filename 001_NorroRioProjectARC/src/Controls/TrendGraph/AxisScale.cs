@@ -88,7 +88,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         Border _border = new Border();
 
-        int _marginMin = DefaultMarginMaximum;
+        int _marginMaximum = DefaultMarginMaximum;
 
         int _marginMinimum = DefaultMarginMinimum;
 
@@ -570,13 +570,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         {
             get
             {
-                return _marginMin;
+                return _marginMaximum;
             }
             set
             {
-                if (_marginMin != value)
+                if (_marginMaximum != value)
                 {
-                    _marginMin = value;
+                    _marginMaximum = value;
                     OnMarginMaximumChanged(EventArgs.Empty);
                 }
             }
