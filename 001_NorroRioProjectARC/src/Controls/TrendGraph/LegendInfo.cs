@@ -13,7 +13,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// Null leaves Text unset, so the legend name row draws an empty name until one is
         /// assigned.
         /// </summary>
-        private const string DefaultNumberName = null;
+        private const string DefaultText = null;
         private const DataFormat DefaultFormat = DataFormat.DecimalPoint1;
         private const string DefaultTimeFormat = "yyyy/MM/dd HH:mm:ss";
         private const string DefaultUnit = "";
@@ -32,7 +32,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// ShouldSerializeNumber reports nothing to persist.
         /// </summary>
         private int? _number = DefaultNumber;
-        private string _nameName = DefaultNumberName;
+        private string _text = DefaultText;
         private DataFormat _format = DefaultFormat;
         private string _timeFormat = DefaultTimeFormat;
         private string _unit = DefaultUnit;
@@ -132,18 +132,18 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// <summary>
         /// <see cref="Series"/> の名称を取得または設定します。
         /// </summary>
-        [DefaultValue(DefaultNumberName)]
+        [DefaultValue(DefaultText)]
         public string Text
         {
             get
             {
-                return _nameName;
+                return _text;
             }
             set
             {
-                if (_nameName != value)
+                if (_text != value)
                 {
-                    _nameName = value;
+                    _text = value;
                     OnTextChanged(EventArgs.Empty);
                 }
             }
