@@ -291,11 +291,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
 		internal Rectangle GetBounds()
 		{
-			// The names are crossed: axisBounds holds the plot area's bounds and containtsBounds
-			// the time axis's. The painters size the cursor from the first argument only.
-			var axisBounds = GetPlotArea().GetContaintsBounds();
-			var containtsBounds = GetAxisTime().GetAxisBounds(); 
-			return this.OrientationPainter.GetCursorBounds(axisBounds, containtsBounds);
+			// The painters size the cursor from the first argument only.
+			var plotAreaBounds = GetPlotArea().GetContaintsBounds();
+			var axisTimeBounds = GetAxisTime().GetAxisBounds(); 
+			return this.OrientationPainter.GetCursorBounds(plotAreaBounds, axisTimeBounds);
 		}
 
 		IEnumerable<PlotData> GetPlotDatas(Series series)
