@@ -1461,10 +1461,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             public void Draw(Graphics g, Rectangle axisBounds)
             {
-                var top0 = axisBounds.Top;
-                var top1 = top0 + 5;
-                var top2 = top0 + 8;
-                var top3 = top0 + 11;
+                var baseY = axisBounds.Top;
+                var minorTickY = baseY + 5;
+                var majorTickY = baseY + 8;
+                var labelY = baseY + 11;
                 using (var brush = new SolidBrush(_axis.ForeColor))
                 using (var pen = new Pen(_axis.AxisColor))
                 {
@@ -1479,7 +1479,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                             continue;
                         }
                         /* 目盛り */
-                        g.DrawLine(pen, tick.Point, top0, tick.Point, top2);
+                        g.DrawLine(pen, tick.Point, baseY, tick.Point, majorTickY);
                         /* ラベル */
                         if (_axis.ShowLabel)
                         {
@@ -1489,7 +1489,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                                 format.LineAlignment = StringAlignment.Near;
                                 var labelLeft = tick.Point + 2;
                                 var labelText = tick.Time.ToString(_axis.Format);
-                                var labelBounds = new PointF(labelLeft, top3);
+                                var labelBounds = new PointF(labelLeft, labelY);
                                 var labelSize = g.MeasureString(labelText, _axis.Font, labelBounds, format);
                                 var labelHalfWidth = labelSize.Width / 2;
                                 /* 前回のラベルと重複するか調べ重複する場合は表示しない */
@@ -1498,7 +1498,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                                     continue;
                                 }
 
-                                g.DrawString(labelText, _axis.Font, brush, labelLeft, top3, format);
+                                g.DrawString(labelText, _axis.Font, brush, labelLeft, labelY, format);
                                 prevLabelRight = labelLeft;
                                 prevLabelHalfWidth = labelHalfWidth;
                             }
@@ -1512,7 +1512,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                         {
                             continue;
                         }
-                        g.DrawLine(pen, tick.Point, top0, tick.Point, top1);
+                        g.DrawLine(pen, tick.Point, baseY, tick.Point, minorTickY);
                     }
                 }
             }
@@ -1773,10 +1773,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             public void Draw(Graphics g, Rectangle axisBounds)
             {
-                var left1 = axisBounds.Right;
-                var left0 = left1 - 5;
-                var left2 = left1 - 8;
-                var left3 = left1 - 11;
+                var baseX = axisBounds.Right;
+                var minorTickX = baseX - 5;
+                var majorTickX = baseX - 8;
+                var labelX = baseX - 11;
 
                 using (var brush = new SolidBrush(_axis.ForeColor))
                 using (var pen = new Pen(_axis.AxisColor))
@@ -1792,7 +1792,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                             continue;
                         }
                         /* 目盛り */
-                        g.DrawLine(pen, left1, tick.Point, left2, tick.Point);
+                        g.DrawLine(pen, baseX, tick.Point, majorTickX, tick.Point);
                         /* ラベル */
                         if (_axis.ShowLabel)
                         {
@@ -1802,13 +1802,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                                 format.LineAlignment = StringAlignment.Center;
                                 var labelTop = tick.Point + 2;
                                 var labelText = tick.Time.ToString(_axis.Format);
-                                var labelBounds = new PointF(left3, labelTop);
+                                var labelBounds = new PointF(labelX, labelTop);
                                 var labelSize = g.MeasureString(labelText, _axis.Font, labelBounds, format);
                                 var labelHalfHeight = labelSize.Height / 2;
                                 /* 前回のラベルと重複するか調べ重複する場合は表示しない */
                                 if ((prevLabelTop == null && prevLabelHalfHeight == null) || prevLabelTop - prevLabelHalfHeight > labelTop + labelHalfHeight)
                                 {
-                                    g.DrawString(labelText, _axis.Font, brush, left3 - labelSize.Width / 2, labelTop, format);
+                                    g.DrawString(labelText, _axis.Font, brush, labelX - labelSize.Width / 2, labelTop, format);
                                     prevLabelTop = labelTop;
                                     prevLabelHalfHeight = labelHalfHeight;
                                 }
@@ -1823,7 +1823,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                             {
                                 continue;
                             }
-                            g.DrawLine(pen, left1, subTick.Point, left0, subTick.Point);
+                            g.DrawLine(pen, baseX, subTick.Point, minorTickX, subTick.Point);
                         }
                     }
                 }
