@@ -833,9 +833,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         public IEnumerable<decimal> GetValueOfClient(IEnumerable<float> points)
         {
             var axisBounds = GetAxisBounds();
-            foreach (var item in points)
+            foreach (var point in points)
             {
-                var point = (float)item;
                 yield return TypePainter.GetValueOfPoint(axisBounds, point);
             }
         }
@@ -1181,7 +1180,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                     // end of the axis and still yields one point, keeping the output in step with
                     // the input.
                     if (value <= 0) { yield return orientationPainter.GetMinimumPoint(axisBounds); continue; }
-                    double v = Math.Log10((double)value);
+                    double v = Math.Log10(value);
                     // The offset is the value's exponent measured from the lowest decade. With 100
                     // px per decade and a lowest exponent of 0, the value 50 gives log10 50 ≈ 1.7,
                     // or about 170 px from the minimum end.
