@@ -527,11 +527,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             if (ShowScale)
             {
                 int marginLeft = 20;
-                // Going through decimal before formatting applies Axis.Format to a decimal value,
-                // not to the axis's own numeric type; a limit outside decimal's range would throw
-                // here.
-                string min = ((decimal)Axis.Minimum).ToString(Axis.Format);
-                string max = ((decimal)Axis.Maximum).ToString(Axis.Format);
+                string min = Axis.Minimum.ToString(Axis.Format);
+                string max = Axis.Maximum.ToString(Axis.Format);
                 string text = string.Format(Properties.Resources.TrendGraph_LegendPanel_Format_Scale, min, max);
                 float width = g.MeasureString(text, Font).Width;
                 RectangleF rect = new RectangleF(x + marginLeft, y, width, lineBounds.Height);
