@@ -956,8 +956,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 // and minor ticks 5 px.
                 var direction = _axis.Direction == AxisDirection.TopOrLeft;
                 var baseY = direction ? axisBounds.Bottom : axisBounds.Top;
-                var tickMinY = direction ? baseY - 5 : baseY + 5;
-                var tickMaxY = direction ? baseY - 8 : baseY + 8;
+                var tickMinY = direction ? baseY - MinorLineWidth : baseY + MinorLineWidth;
+                var tickMaxY = direction ? baseY - MajorLineWidth : baseY + MajorLineWidth;
                 var labelY = direction ? baseY - 9 : baseY + 11;
                 using (var fb = new SolidBrush(_axis.ForeColor))
                 using (var ap = new Pen(_axis.AxisColor))
@@ -1395,8 +1395,8 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             {
                 var direction = _axis.Direction == AxisDirection.TopOrLeft;
                 var baseX = direction ? axisBounds.Right : axisBounds.Left;
-                var tickMinX = direction ? baseX - 5 : baseX + 5;
-                var tickMaxX = direction ? baseX - 8 : baseX + 8;
+                var tickMinX = direction ? baseX - MinorLineWidth : baseX + MinorLineWidth;
+                var tickMaxX = direction ? baseX - MajorLineWidth : baseX + MajorLineWidth;
                 var labelX = direction ? baseX - 9 : baseX + 11;
                 using (var fb = new SolidBrush(_axis.ForeColor))
                 using (var ap = new Pen(_axis.AxisColor))
