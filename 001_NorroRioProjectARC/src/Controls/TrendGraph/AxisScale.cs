@@ -725,8 +725,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         #region Painter
         public bool CanDisplay(float point)
         {
-            var axisBounds = GetAxisBounds();
-            return CanDisplay(axisBounds, point);
+            return CanDisplay(GetAxisBounds(), point);
         }
 
         private bool CanDisplay(RectangleF axisBounds, float point)
@@ -765,8 +764,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         public int GetAxisLength()
         {
-            var bounds = GetAxisBounds();
-            return OrientationPainter.GetAxisLength(bounds);
+            return OrientationPainter.GetAxisLength(GetAxisBounds());
         }
        
         public IEnumerable<TickInfo> GetMajorTicks()
@@ -784,8 +782,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         public IEnumerable<TickInfo> GetMinorTicks(IEnumerable<TickInfo> majorTicks)
         {
-            var bounds = GetAxisBounds();
-            return TypePainter.GetMinorTicks(bounds, majorTicks);
+            return TypePainter.GetMinorTicks(GetAxisBounds(), majorTicks);
         }
 
         IEnumerable<TickInfo> GetInvalidMajorTicks(decimal minimum, decimal maximum, Rectangle axisBounds)
@@ -863,8 +860,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             var state = g.BeginContainer();
             try
             {
-                var clipBounds = axisBounds.ToClipBounds();
-                g.SetClip(clipBounds);
+                g.SetClip(axisBounds.ToClipBounds());
                 OrientationPainter.Draw(g, axisBounds);
             }
             finally

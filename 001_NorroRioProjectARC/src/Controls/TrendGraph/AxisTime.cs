@@ -933,8 +933,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// <param name="point">この<see cref="AxisTime"/>が属するX座標か、Y座標を示す<see cref="Single"/>値。</param>
         public bool CanDisplay(float point)
         {
-          var axisBounds = GetAxisBounds();
-          return CanDisplay(axisBounds, point);
+          return CanDisplay(GetAxisBounds(), point);
         }
         /// <summary>
         /// 指定した<paramref name="axisBounds"/>を基準に、指定した<paramref name="point"/>がこの<see cref="AxisTime"/>の表示範囲内に含まれているか調べます。
@@ -972,8 +971,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// <param name="point">この<see cref="AxisTime"/>が属するX座標か、Y座標を示す<see cref="Single"/>値。</param>
         public bool CanDisplayOfOffset(float point)
         {
-            var axisBounds = GetAxisBounds();
-            return CanDisplayOfOffset(axisBounds, point);
+            return CanDisplayOfOffset(GetAxisBounds(), point);
         }
         /// <summary>
         /// 指定した<paramref name="axisBounds"/>を基準に、指定した<paramref name="point"/>がこの<see cref="AxisTime"/>のオフセットの表示範囲内に含まれているか調べます。
@@ -1025,8 +1023,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// </summary>
         public DateTime GetNormalizeEnd()
         {
-            var axisBounds = GetAxisBounds();
-            return GetNormalizeEnd(axisBounds);
+            return GetNormalizeEnd(GetAxisBounds());
         }
         /// <summary>
         /// 指定した<paramref name="axisBounds"/>から計算される描画範囲の終了時刻を取得します。
@@ -1041,8 +1038,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// </summary>
         public DateTime GetDisplayEnd()
         {
-            var axisBounds = GetAxisBounds();
-            return GetDisplayEnd(axisBounds);
+            return GetDisplayEnd(GetAxisBounds());
         }
         /// <summary>
         /// 指定した<paramref name="axisBounds"/>から計算されるこの<see cref="AxisTime"/>の範囲値が延びきった際の終了時刻を取得します。
@@ -1058,8 +1054,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         /// </summary>
         public IEnumerable<TickInfo> GetMajorTicks()
         {
-            var axisBounds = GetAxisBounds();
-            return GetMajorTicks(axisBounds);
+            return GetMajorTicks(GetAxisBounds());
         }
 
         /// <summary>
@@ -1098,8 +1093,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         internal int GetAxisLength()
         {
-            var axisBounds = GetAxisBounds();
-            return GetAxisLength(axisBounds);
+            return GetAxisLength(GetAxisBounds());
         }
 
 
@@ -1267,8 +1261,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             }
             // The clip is set before the scroll translation, so the visible region stays fixed on
             // screen while the content moves.
-            var clipBounds = axisBounds.ToClipBounds();
-            g.SetClip(clipBounds);
+            g.SetClip(axisBounds.ToClipBounds());
             // GetOffset negates the scroll offset, so the content moves opposite to the scroll
             // direction.
             OrientationPainter.TranslateTransform(g, GetOffset(offset));

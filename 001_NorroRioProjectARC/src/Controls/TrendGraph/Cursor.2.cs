@@ -396,8 +396,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 				{
 					// The clip is set inside the container so it is discarded by EndContainer and
 					// does not leak into later drawing.
-					var clip = containtsBounds.ToClipBounds();
-					g.SetClip(clip);
+					g.SetClip(containtsBounds.ToClipBounds());
 
 					// Draw's translation shifts the line by the scroll offset, while the
 					// visibility test below subtracts offset from the point. Both must change

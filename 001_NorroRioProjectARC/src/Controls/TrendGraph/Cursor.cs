@@ -105,8 +105,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
         /// placed. SameTime resolves to A, so start and end are never the same cursor.
         /// </summary>
         public Cursor GetStartCursor() {            
-            var status = this.GetStatus();
-            switch(status) {
+            switch(this.GetStatus()) {
                 case CursorStatus.CursorA:
                 case CursorStatus.SameTime:
                 case CursorStatus.Normalized:
@@ -123,8 +122,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
         /// still has distinct ends.
         /// </summary>
         public Cursor GetEndCursor() {
-            var status = this.GetStatus();
-            switch (status) {
+            switch (this.GetStatus()) {
                 case CursorStatus.CursorA:
                 case CursorStatus.Reversed:
                     return this.CursorA;

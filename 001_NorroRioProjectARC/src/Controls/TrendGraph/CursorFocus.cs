@@ -128,8 +128,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             if (!_cursor.CanDraw()) return;
 
-            var bounds = GetCursorBounds();
-            ControlPaint.DrawFocusRectangle(e.Graphics, bounds);
+            ControlPaint.DrawFocusRectangle(e.Graphics, GetCursorBounds());
         }
 
         /// <summary>カーソルを操作するキーが押下した際、カーソルの移動や設定を行います。</summary>
