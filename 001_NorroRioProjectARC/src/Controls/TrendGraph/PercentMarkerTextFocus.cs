@@ -30,10 +30,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
         public override void IncrementScale(int increment)
         {
-            var g = _message.OrientationPainter.GetScaleLength();
+            var scaleLength = _message.OrientationPainter.GetScaleLength();
             // Converts pixels to percent: with a scale length of 400 and an increment of 10, the
             // value moves by 2.5.
-            var offset = increment * 100f / g;
+            var offset = increment * 100f / scaleLength;
             var val = Message.Value + offset;
             Message.Value = val.RoundingRange(0f, 100f);
         }
