@@ -485,9 +485,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
                             IEnumerable<Single> t3 = scale.GetPoints(t2)
                                 .Select(r => r.RoundingRange(-99999.9f, 99999.9f));
 
-                            var innerPlotDatas = t1;
-                            var yPoints = t3;
-                            var points1 = innerPlotDatas.Zip(yPoints, (r1, r2) => {
+                            var points1 = t1.Zip(t3, (r1, r2) => {
                                 return new { Data = r1.Data, TimePoint = r1.TimePoint, Point = painter.CreatePoint(r2, r1.TimePoint) };
                             });
                             // When IsCull is set, points are thinned to one per whole pixel of the
