@@ -472,49 +472,49 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
                             .Select(r2 => new { Data = r2.Item1, TimePoint = time.GetPointToClient(r2.Item1.Time + preteriteSpan) })
                         );
 
-                    foreach (var t1 in tupplePlotDatas) {
+                    foreach (var innerPlotDatas in tupplePlotDatas) {
                         // A run can be empty when it held only abnormal readings. Skipping it
                         // avoids drawing anything for it.
-                        if (t1.Count() == 0) {
+                        if (innerPlotDatas.Count() == 0) {
                             continue;
                         }
                         {
-                            var t2 = t1.Select(r => r.Data.Data);
+                            var dataValues = innerPlotDatas.Select(r => r.Data.Data);
                             // Values are clamped to ±99999.9. This keeps values far out of scale
                             // from becoming huge coordinates that GDI+ may fail to draw.
-                            IEnumerable<Single> t3 = scale.GetPoints(t2)
+                            IEnumerable<Single> scalePoints = scale.GetPoints(dataValues)
                                 .Select(r => r.RoundingRange(-99999.9f, 99999.9f));
 
-                            var points1 = t1.Zip(t3, (r1, r2) => {
+                            var allPoints = innerPlotDatas.Zip(scalePoints, (r1, r2) => {
                                 return new { Data = r1.Data, TimePoint = r1.TimePoint, Point = painter.CreatePoint(r2, r1.TimePoint) };
                             });
                             // When IsCull is set, points are thinned to one per whole pixel of the
                             // time coordinate, rounding half to even.
                             var points = (Collection.IsCull)
-                                ? points1.Distinct(r => Math.Round(r.TimePoint, 0, MidpointRounding.ToEven))
-                                : points1;
+                                ? allPoints.Distinct(r => Math.Round(r.TimePoint, 0, MidpointRounding.ToEven))
+                                : allPoints;
 
                             if (Style != SeriesStyle.None) {
                                 // Alpha is 255 for live data and 128 for the past (preterite)
                                 // drawing.
                                 Color color = Color.FromArgb(alpha, Color);
-                                IEnumerable<PointF> pp1 = points.Select(r => r.Point);
+                                IEnumerable<PointF> linePoints = points.Select(r => r.Point);
                                 // DrawLines needs at least two points. A lone point is drawn
                                 // instead as a single pixel from a 1×1 bitmap filled with the
                                 // faded colour.
-                                if (pp1.Count() >= 2) {
+                                if (linePoints.Count() >= 2) {
                                     using (Pen pen = new Pen(color, Width)) {
                                         pen.Alignment = PenAlignment.Center;
                                         pen.DashStyle = Style.ToDashStyle();
                                         pen.MiterLimit = 1.0F;
-                                        g.DrawLines(pen, pp1.ToArray());
+                                        g.DrawLines(pen, linePoints.ToArray());
                                     }
                                 }
-                                else if (pp1.Count() == 1) {
+                                else if (linePoints.Count() == 1) {
                                     using (Bitmap bitmap = new Bitmap(1, 1)) {
                                         using (Graphics cg = Graphics.FromImage(bitmap)) {
                                             cg.Clear(color);
-                                            g.DrawImage(bitmap, pp1.First());
+                                            g.DrawImage(bitmap, linePoints.First());
                                         }
                                     }
                                 }
