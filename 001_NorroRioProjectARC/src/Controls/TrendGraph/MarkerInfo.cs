@@ -191,8 +191,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         public MarkerInfo CreateOfAlpha(int alpha)
         {
             // Color.FromArgb throws if alpha is outside 0..255.
-            var ret = new MarkerInfo(this.DefaultColor) { Style = this.Style, Color = Color.FromArgb(alpha, this.Color), Size = this.Size };
-            return ret;
+            return new MarkerInfo(this.DefaultColor) { Style = this.Style, Color = Color.FromArgb(alpha, this.Color), Size = this.Size };
         }
 
         private RectangleF GetMarkerBounds(PointF point)

@@ -146,8 +146,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 			if (markPlotInfo != null && markPlotInfo.Style != MarkerStyle.None)
 			{
 				// Drawing uses the copy from CreateOfAlpha, not the stored marker.
-				MarkerInfo mark = markPlotInfo.CreateOfAlpha(alpha);
-				mark.Draw(g, point);
+				markPlotInfo.CreateOfAlpha(alpha).Draw(g, point);
 			}
 		}
 

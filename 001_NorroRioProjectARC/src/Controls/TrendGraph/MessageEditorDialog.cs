@@ -284,8 +284,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             using (var dialog = new FontDialog())
             {
                 dialog.Font = SelectedFont;
-                var ret = dialog.ShowDialog(this);
-                if (ret == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     SelectedFont = dialog.Font;
                 }

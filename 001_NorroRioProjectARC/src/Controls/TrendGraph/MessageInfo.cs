@@ -147,8 +147,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             using (var format = offsetPoint.Layout.GetFormat())
             {
                 var size = Size.Round(g.MeasureString(Text, Font, basePoint, format));
-                var bounds = offsetPoint.Layout.GetBounds(basePoint, size);
-                return bounds;
+                return offsetPoint.Layout.GetBounds(basePoint, size);
             }
         }
         /// <summary>
@@ -357,8 +356,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                         return _verticalPainter;
                     default:
                         {
-                            var message = Resources.Shared_NotSupportedOrientation;
-                            throw new NotSupportedException(message);
+                            throw new NotSupportedException(Resources.Shared_NotSupportedOrientation);
                         }
                 }
             }

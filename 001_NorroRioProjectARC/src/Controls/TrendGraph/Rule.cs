@@ -340,8 +340,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             var currentState = g.BeginContainer();
             try
             {
-                var clipRectangle = bounds.ToClipBounds();
-                g.SetClip(clipRectangle);
+                g.SetClip(bounds.ToClipBounds());
 
                 DrawAxisScaleRule(g, axisScale, bounds);
 

@@ -122,8 +122,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             var can = base.CanDraw();
             if (can)
             {
-                var axis = GetAxisScale();
-                return axis != null;
+                return GetAxisScale() != null;
             }
             return can;
         }

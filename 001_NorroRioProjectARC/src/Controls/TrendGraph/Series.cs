@@ -430,8 +430,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph {
                 // EndContainer in finally restores them even if drawing throws.
                 GraphicsContainer container = g.BeginContainer();
                 try {
-                    var clip = bounds.ToClipBounds();
-                    g.SetClip(clip);
+                    g.SetClip(bounds.ToClipBounds());
                     g.SmoothingMode = Collection.SmoothingMode;
                     g.PixelOffsetMode = Collection.PixelOffsetMode;
 
