@@ -983,13 +983,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       ScrollBar scr = GetActiveScrollBar();
       if (scr != null)
       {
-        var textDt = AxisTime.StartTime;
-        var textXPoint = (int)Math.Round(this.AxisTime.GetPoint(textDt));
+        var startDt = AxisTime.StartTime;
+        var startXPoint = (int)Math.Round(this.AxisTime.GetPoint(startDt));
         var xPoint = (int)Math.Round(this.AxisTime.GetPoint(time));
         // The offset is the pixel distance from StartTime to the target time along the time axis.
         // The upper limit is passed as Maximum - LargeChange so that the vertical mirror ends at
         // the last position the user can reach.
-        var scroll = OrientationPainter.GetScrollPosition(xPoint - textXPoint, this.ScrollMinimum, this.ScrollMaximum - this.ScrollLargeChange);
+        var scroll = OrientationPainter.GetScrollPosition(xPoint - startXPoint, this.ScrollMinimum, this.ScrollMaximum - this.ScrollLargeChange);
         // The result is clamped to the scroll range before assignment, because ScrollBar.Value
         // throws when given a value outside Minimum..Maximum.
         this.ScrollPosition = scroll.RoundingRange(this.ScrollMinimum, this.ScrollMaximum);
@@ -1005,15 +1005,15 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       ScrollBar scr = GetActiveScrollBar();
       if (scr != null)
       {
-        var textDt = AxisTime.StartTime;
+        var startDt = AxisTime.StartTime;
         var endDt = AxisTime.GetDisplayEnd();
-        var textXPoint = (int)Math.Round(this.AxisTime.GetPoint(textDt));
+        var startXPoint = (int)Math.Round(this.AxisTime.GetPoint(startDt));
         var xPoint = (int)Math.Round(this.AxisTime.GetPoint(time));
         var endPoint = (int)Math.Round(this.AxisTime.GetPoint(endDt));
         // Half of the display width in pixels is subtracted so that the target lands in the
         // middle. For example, with the start at 0, the end at 400 and the target at 500, the
         // offset is 500 - 200 = 300.
-        var scroll = OrientationPainter.GetScrollPosition(xPoint - textXPoint - (endPoint - textXPoint) / 2, this.ScrollMinimum, this.ScrollMaximum - this.ScrollLargeChange);
+        var scroll = OrientationPainter.GetScrollPosition(xPoint - startXPoint - (endPoint - startXPoint) / 2, this.ScrollMinimum, this.ScrollMaximum - this.ScrollLargeChange);
         this.ScrollPosition = scroll.RoundingRange(this.ScrollMinimum, this.ScrollMaximum);
       }
     }
