@@ -882,8 +882,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       int top = bounds.Top;
       foreach (var axis in topAxesList.Reverse())
       {
-        var w = defaultWidth;
-        var newBounds = new Rectangle(left, top, w, axis.Width);
+        var newBounds = new Rectangle(left, top, defaultWidth, axis.Width);
         axis.SetBounds(newBounds, true);
         top += axis.Width + 1;
       }
@@ -901,8 +900,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
       foreach (var axis in bottomAxesList)
       {
-        var w = defaultWidth;
-        var newBounds = new Rectangle(left, top, w, axis.Width);
+        var newBounds = new Rectangle(left, top, defaultWidth, axis.Width);
         axis.SetBounds(newBounds, true);
         top += axis.Width + 1;
       }
@@ -983,8 +981,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       ScrollBar scr = GetActiveScrollBar();
       if (scr != null)
       {
-        var startDt = AxisTime.StartTime;
-        var startXPoint = (int)Math.Round(this.AxisTime.GetPoint(startDt));
+        var startXPoint = (int)Math.Round(this.AxisTime.GetPoint(AxisTime.StartTime));
         var xPoint = (int)Math.Round(this.AxisTime.GetPoint(time));
         // The offset is the pixel distance from StartTime to the target time along the time axis.
         // The upper limit is passed as Maximum - LargeChange so that the vertical mirror ends at
@@ -1210,8 +1207,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       {
         if (scale.Enabled)
         {
-          Rectangle hitRect = scale.GetBounds();
-          if (hitRect.Contains(point))
+          if (scale.GetBounds().Contains(point))
           {
             yield return new HitInfo(point, HitInfo.HitElements.AxisScale, scale);
           }
@@ -1219,8 +1215,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
       }
 
       //時刻軸
-      Rectangle rectAxisScale = this.AxisTime.GetBounds();
-      if (rectAxisScale.Contains(point))
+      if (this.AxisTime.GetBounds().Contains(point))
       {
         yield return new HitInfo(point, HitInfo.HitElements.AxisTime, this.AxisTime);
       }
