@@ -346,16 +346,16 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 Size sizetext = Size.Round(g.MeasureString(text, Font, basePoint, format));
                 Rectangle textBounds = tmp.Layout.GetBounds(basePoint, sizetext);
 
-                using (var format1 = new StringFormat())
+                using (var textFormat = new StringFormat())
                 using (Pen pen = new Pen(Color.DarkGray))
                 {
-                    format1.Alignment = StringAlignment.Near;
-                    format1.LineAlignment = StringAlignment.Near;
+                    textFormat.Alignment = StringAlignment.Near;
+                    textFormat.LineAlignment = StringAlignment.Near;
 
                     Point offsetBasePoint = textBounds.Location;
                     // Text is shifted 3 px left and 2 px down from its layout box.
                     offsetBasePoint.Offset(-3, 2);
-                    g.DrawString(text, Font, foreBrush, offsetBasePoint, format1);
+                    g.DrawString(text, Font, foreBrush, offsetBasePoint, textFormat);
 
                     if (OrientationPainter is TusVerticalPainter)
                         g.DrawLine(pen, basePoint, new Point(basePoint.X - 2000, basePoint.Y));
