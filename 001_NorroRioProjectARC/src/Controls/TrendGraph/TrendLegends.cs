@@ -1196,7 +1196,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             int cols = this.GetColumnCount();
             // Rows are the ceiling of visible series over columns, so 5 series in 2 columns need 3
             // rows. With no visible series this returns 0.
-            return (int)Math.Ceiling((float)(this.TrendGraph.Series.Count(r => r.Visible) / (float)cols));
+            return (int)Math.Ceiling(this.TrendGraph.Series.Count(r => r.Visible) / (float)cols);
         }
 
         /// <summary>
