@@ -36,47 +36,47 @@ namespace NorroRio.ProjectARC.Extentions
             int flags = BitConverter.ToInt32(binary, 12);
 
             //符号
-            bool isPositive = ((flags & 0x80000000) == 0x80000000);
+            bool isNegative = ((flags & 0x80000000) == 0x80000000);
             //小数点位置
             var digitsByte = new  byte();
             // The scale sits in bits 16 to 23 of flags. The bit steps below keep its low 8 bits,
             // e.g. 1.23 has scale 2.
-            var powpow60 = flags >> 16;
+            var scaleBits = flags >> 16;
 
             //0bit
-            var _00 = 1;
-            var _10 = _00 <<  0;
-            digitsByte += (byte)(powpow60 & _10);
+            var lowestBit = 1;
+            var mask = lowestBit <<  0;
+            digitsByte += (byte)(scaleBits & mask);
 
             //1bit
-            _10 = _00 <<  1;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  1;
+            digitsByte += (byte)(scaleBits & mask);
 
             //2bit
-            _10 = _00 <<  2;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  2;
+            digitsByte += (byte)(scaleBits & mask);
 
             //3bit
-            _10 = _00 <<  3;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  3;
+            digitsByte += (byte)(scaleBits & mask);
 
             //4bit
-            _10 = _00 <<  4;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  4;
+            digitsByte += (byte)(scaleBits & mask);
 
             //5bit
-            _10 = _00 <<  5;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  5;
+            digitsByte += (byte)(scaleBits & mask);
 
             //6bit
-            _10 = _00 <<  6;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  6;
+            digitsByte += (byte)(scaleBits & mask);
 
             //7bit
-            _10 = _00 <<  7;
-            digitsByte += (byte)(powpow60 & _10);
+            mask = lowestBit <<  7;
+            digitsByte += (byte)(scaleBits & mask);
 
-            return new decimal(lo, mid, hi, isPositive, digitsByte);
+            return new decimal(lo, mid, hi, isNegative, digitsByte);
         }
 
         public static decimal Pow(this decimal value, decimal pow)

@@ -81,11 +81,11 @@ namespace NorroRio.ProjectARC.Extentions
 		public static string FontToString(Font font)
 		{
 			Type type = typeof(Font);
-			TypeConverter value = TypeDescriptor.GetConverter(type);
+			TypeConverter converter = TypeDescriptor.GetConverter(type);
 			try
 			{
 				// Any conversion failure is turned into an empty string instead of an exception.
-				return value.ConvertToString(font);
+				return converter.ConvertToString(font);
 			}
 			catch (Exception)
 			{

@@ -139,9 +139,9 @@ namespace NorroRio.ProjectARC.Memory
             TimeSpan interval = TimeSpan.FromTicks(BitConverter.ToInt64(serializedData, SeekPositionInterval));
 
             //データフォーマット
-            MemoryHeader emptyHeader = MemoryHeader.Deserialize(serializedData, SeekPositionDataHeader);
+            MemoryHeader header = MemoryHeader.Deserialize(serializedData, SeekPositionDataHeader);
 
-            MemoryFile memory = new MemoryFile(interval, emptyHeader);
+            MemoryFile memory = new MemoryFile(interval, header);
 
             return memory;
         }
