@@ -135,7 +135,7 @@ namespace NorroRio.ProjectARC.Memory
         public static MemoryFile DeserializeHeader(byte[] serializedData)
         {
             //メモ測定間隔
-            int fileVer = BitConverter.ToInt32(serializedData, 0);
+            int fileVer = BitConverter.ToInt32(serializedData, SeekPositionFileVersion);
             TimeSpan interval = TimeSpan.FromTicks(BitConverter.ToInt64(serializedData, SeekPositionInterval));
 
             //データフォーマット
