@@ -16,8 +16,7 @@ namespace NorroRio.ProjectARC
 		{
 			// FullName starts with the simple name before the first comma, followed by version and
 			// culture.
-			string[] assemblyNameSplitArray = Assembly.GetAssembly(targetClassType).FullName.Split(',');
-			return assemblyNameSplitArray[0];
+			return Assembly.GetAssembly(targetClassType).FullName.Split(',')[0];
 		}
 
 	}

@@ -172,8 +172,7 @@ namespace NorroRio.ProjectARC
         {
             // Group 2 gives "Group2TrendStorage.trendbuf"; the number is formatted as given, so
             // negative or zero values produce a file name too.
-            string filename = string.Format("Group{0}TrendStorage.trendbuf", groupNumber);
-            return Path.Combine(TrendStorageDirectory, filename);
+            return Path.Combine(TrendStorageDirectory, string.Format("Group{0}TrendStorage.trendbuf", groupNumber));
         }
 
         /// <summary>

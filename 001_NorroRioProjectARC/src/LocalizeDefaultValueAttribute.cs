@@ -13,8 +13,7 @@ namespace NorroRio.ProjectARC
 			{
 				// The stored value is a resource key, and the localized text is looked up on every
 				// read.
-				var displayName = Properties.Resources.ResourceManager.GetString((string)base.Value);
-				return displayName;
+				return Properties.Resources.ResourceManager.GetString((string)base.Value);
 			}
 		}
 

@@ -98,9 +98,8 @@ namespace NorroRio.ProjectARC
 			var minTemp = limitMin;
 			var maxTemp = limitMax;
 
-			var t = unit;
             // Kelvin limits are shifted by 273, not 273.15, so a limit of -200 becomes 73.
-            if (t == Unit.K_Unit)
+            if (unit == Unit.K_Unit)
             {
                 minTemp = minTemp + 273;
                 maxTemp = maxTemp + 273;

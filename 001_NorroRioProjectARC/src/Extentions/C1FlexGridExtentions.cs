@@ -23,8 +23,7 @@ namespace NorroRio.ProjectARC.Extentions
 
 			// The four indices are passed to GetCellRange as given; the same value is written into
 			// every cell of that rectangle.
-			CellRange range = grid.GetCellRange(topRow, leftCol, bottomRow, rightCol);
-			grid.SetData(range, value);
+			grid.SetData(grid.GetCellRange(topRow, leftCol, bottomRow, rightCol), value);
 
 		}
 
@@ -42,8 +41,7 @@ namespace NorroRio.ProjectARC.Extentions
 
 			// Each call adds another range to MergedRanges; the same rectangle added twice is not
 			// filtered here.
-			CellRange range = grid.GetCellRange(topRow, leftCol, bottomRow, rightCol);
-			grid.MergedRanges.Add(range);
+			grid.MergedRanges.Add(grid.GetCellRange(topRow, leftCol, bottomRow, rightCol));
 
 		}
 
@@ -187,8 +185,7 @@ namespace NorroRio.ProjectARC.Extentions
 
 			// The rectangle is built first so one style object is applied to the whole block in
 			// one assignment.
-			CellRange range = grid.GetCellRange(topRow, leftCol, bottomRow, rightCol);
-			grid.SetCellStyle(range, style);
+			grid.SetCellStyle(grid.GetCellRange(topRow, leftCol, bottomRow, rightCol), style);
 		}
 
 		/// <summary>

@@ -29,8 +29,7 @@ namespace NorroRio.ProjectARC.Extentions
         {
             // Each item becomes its own value, with its ToString result as the text; a null item
             // throws here.
-            var data = dataSource.ToList().ConvertAll(r => Tuple.Create(r, r.ToString()));
-            comboBox.SetDataSource(data);
+            comboBox.SetDataSource(dataSource.ToList().ConvertAll(r => Tuple.Create(r, r.ToString())));
         }
     }
 }

@@ -102,11 +102,9 @@ namespace NorroRio.ProjectARC.Extentions
         /// <returns>取得値</returns>
         public static Dictionary<T, string> GetEnumDataMap<T>(Func<T, string> converter)
         {
-            var items = GetEnumMenber(converter);
-
             // ToDictionary throws if two members have the same underlying value, because each
             // value becomes a key.
-            return items.ToDictionary(item => item.Item1, item => item.Item2);
+            return GetEnumMenber(converter).ToDictionary(item => item.Item1, item => item.Item2);
         }
 
         /// <summary>

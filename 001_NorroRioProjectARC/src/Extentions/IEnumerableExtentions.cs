@@ -203,9 +203,8 @@ namespace NorroRio.ProjectARC.Extentions
             {
                 // Walking the reversed sequence makes the item after the match the one that came
                 // before it in the original order.
-                var enumerable = sources.Reverse();
                 var enable = false;
-                foreach (var item in enumerable)
+                foreach (var item in sources.Reverse())
                 {
                     if (enable)
                         return item;

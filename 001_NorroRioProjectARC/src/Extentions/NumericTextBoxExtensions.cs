@@ -11,13 +11,11 @@ namespace NorroRio.ProjectARC.Extentions
         /// </summary>
         public static void SetValueRounded(this NumericTextBox textBox, double value, MidpointRounding rounding)
         {
-            double val = Math.Round(value, textBox.DecimalPlace, rounding);
-            textBox.SetValue(val);
+            textBox.SetValue(Math.Round(value, textBox.DecimalPlace, rounding));
         }
         public static void SetValueRounded(this NumericTextBox textBox, decimal value, MidpointRounding rounding)
         {
-            decimal val = Math.Round(value, textBox.DecimalPlace, rounding);
-            textBox.SetValue(val);
+            textBox.SetValue(Math.Round(value, textBox.DecimalPlace, rounding));
         }
     }
 }

@@ -80,8 +80,7 @@ namespace NorroRio.ProjectARC.Extentions
 		/// <returns>変換した文字列。変換できない場合は空文字列</returns>
 		public static string FontToString(Font font)
 		{
-			Type type = typeof(Font);
-			TypeConverter converter = TypeDescriptor.GetConverter(type);
+			TypeConverter converter = TypeDescriptor.GetConverter(typeof(Font));
 			try
 			{
 				// Any conversion failure is turned into an empty string instead of an exception.

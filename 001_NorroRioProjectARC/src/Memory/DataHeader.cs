@@ -21,10 +21,9 @@ namespace NorroRio.ProjectARC.Memory
 
         public Byte[] Serialize()
         {
-            var data = Enumerable.Empty<Byte>()
+            return Enumerable.Empty<Byte>()
                 .Concat(BitConverter.GetBytes(Records.Length))
-                .Concat(Records.SelectMany(r => r.Serialize()));
-            return data.ToArray();
+                .Concat(Records.SelectMany(r => r.Serialize())).ToArray();
         }
 
         public static DataHeader Deserialize(Byte[] serializedData, Int32 seekPosition)

@@ -105,8 +105,7 @@ namespace NorroRio.ProjectARC.Memory
             pos += 4;
             var alarm4Type = MemoryFile.Encoding.GetString(serializedData, pos, alarm4TypeSize);
             pos += alarm4TypeSize;
-            var memoryData = new MemoryData(dataNumber, data, status, alarm, alarm1Type, alarm2Type, alarm3Type, alarm4Type);
-            return memoryData;
+            return new MemoryData(dataNumber, data, status, alarm, alarm1Type, alarm2Type, alarm3Type, alarm4Type);
         }
     }
 }

@@ -80,8 +80,7 @@ namespace NorroRio.ProjectARC.Memory
 
             stream.Seek(SeekPositionDataHeaderSize, SeekOrigin.Begin);
             stream.Read(buffer, 0, buffer.Length);
-            int size = BitConverter.ToInt32(buffer, 0);
-            return size;
+            return BitConverter.ToInt32(buffer, 0);
         }
         public static int GetHeaderSize(int dataHeaderSize)
         {
@@ -141,9 +140,7 @@ namespace NorroRio.ProjectARC.Memory
             //データフォーマット
             MemoryHeader header = MemoryHeader.Deserialize(serializedData, SeekPositionDataHeader);
 
-            MemoryFile memory = new MemoryFile(interval, header);
-
-            return memory;
+            return new MemoryFile(interval, header);
         }
 
         public decimal GetRecordSize(Stream stream)

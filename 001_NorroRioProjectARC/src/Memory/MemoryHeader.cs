@@ -48,11 +48,9 @@ namespace NorroRio.ProjectARC.Memory
         /// <returns>G-Memory定義部とD-Memory定義部を連結したバイナリ</returns>
         public byte[] Serialize()
         {                      
-            var result = Enumerable.Empty<byte>()
+            return Enumerable.Empty<byte>()
                 .Concat(this.Group.Serialize())
-                .Concat(this.Data.Serialize());
-
-            return result.ToArray();
+                .Concat(this.Data.Serialize()).ToArray();
         }
 
         /// <summary>

@@ -70,10 +70,9 @@ namespace NorroRio.ProjectARC.Memory
             var datas = new MemoryData[dataHeader.Records.Length];
             for (int i = 0; i < datas.Length; i++)
             {
-                int number = dataHeader.Records[i].Number;
                 // Each item starts where the previous one ended, so each item's size must equal
                 // the bytes it read.
-                datas[i] = MemoryData.Deserialize(number, serializedData, currentSeek);
+                datas[i] = MemoryData.Deserialize(dataHeader.Records[i].Number, serializedData, currentSeek);
                 currentSeek += datas[i].GetSerializeSize();
             }
 

@@ -168,7 +168,7 @@ namespace TeldaVia.Common.Parameter
         /// <summary>
         /// 參數值上限。
         /// </summary>
-        public double Maximum { get { return _maximum / Math.Pow(10, DecimalPlace); } set { int v = (int)(value * Math.Pow(10, DecimalPlace)); _maximum = v; } }
+        public double Maximum { get { return _maximum / Math.Pow(10, DecimalPlace); } set { _maximum = (int)(value * Math.Pow(10, DecimalPlace)); } }
 
         /// <summary>
         /// 參數值上限設定參照。
@@ -218,7 +218,7 @@ namespace TeldaVia.Common.Parameter
         /// <summary>
         /// 參數值下限。
         /// </summary>
-        public double Minimum { get { return _minimum / Math.Pow(10, DecimalPlace); } set { int v = (int)(value * Math.Pow(10, DecimalPlace)); _minimum = v; } }
+        public double Minimum { get { return _minimum / Math.Pow(10, DecimalPlace); } set { _minimum = (int)(value * Math.Pow(10, DecimalPlace)); } }
 
         /// <summary>
         /// 參數值下限設定參照。
@@ -508,8 +508,7 @@ namespace TeldaVia.Common.Parameter
             // Always encoded as Int16, even when AllowMinus is false, in which case GetValue reads
             // the bytes unsigned. No range check is made here. ValueChanged fires even if the
             // value is unchanged.
-            var val = value.ConvertTo<Int16>();
-            Data = BitConverter.GetBytes(val);
+            Data = BitConverter.GetBytes(value.ConvertTo<Int16>());
             OnValueChanged();
         }
 
@@ -520,8 +519,7 @@ namespace TeldaVia.Common.Parameter
         {
             // The cast truncates toward zero: 1.239 with 2 places gives 123. LastData is
             // untouched, so IsEdited turns true.
-            var val = (Int16)(value.ConvertTo<double>() * Math.Pow(10, decimalpoint));
-            Data = BitConverter.GetBytes(val);
+            Data = BitConverter.GetBytes((Int16)(value.ConvertTo<double>() * Math.Pow(10, decimalpoint)));
             OnValueChanged();
         }
 
@@ -559,8 +557,7 @@ namespace TeldaVia.Common.Parameter
             var lower = Math.Min(Minimum, Maximum);
             if (!value.IsRanged(lower, upper))
             {
-                string message = string.Format(Resources.Message_InputRange, value, lower, upper);
-                ev.Error = new InvalidOperationException(message);
+                ev.Error = new InvalidOperationException(string.Format(Resources.Message_InputRange, value, lower, upper));
             }
         }
 
@@ -608,8 +605,7 @@ namespace TeldaVia.Common.Parameter
         public override string ToString()
         {
             // For example, 2 places gives "F2", so a raw 1234 prints as 12.34.
-            string format = String.Format("F{0}", this.DecimalPlace);
-            return this.ToString(format);
+            return this.ToString(String.Format("F{0}", this.DecimalPlace));
         }
 
         /// <summary>
