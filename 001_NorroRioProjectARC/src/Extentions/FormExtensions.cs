@@ -48,7 +48,7 @@ namespace NorroRio.ProjectARC.Extentions
                             // |_________|
                             var doc_ = (PrintDocument)sender;
                             var bounds = doc_.DefaultPageSettings.GetPrintBounds();
-                            e.Graphics.DrawImageKeepAspectRatio((Image)bmp, bounds); // KeepAspectRatio=アスペクト比維持
+                            e.Graphics.DrawImageKeepAspectRatio(bmp, bounds); // KeepAspectRatio=アスペクト比維持
                             // The image is always printed on a single page.
                             e.HasMorePages = false;
                         };
