@@ -17,7 +17,7 @@ namespace NorroRio.ProjectARC.Tests.Controls
 
         private static string BaseFormat(DateTimePicker picker)
         {
-            return ((DateTimePicker)picker).CustomFormat;
+            return picker.CustomFormat;
         }
 
         [Fact]
