@@ -312,15 +312,15 @@ namespace NorroRio.ProjectARC.Operation
           SummaryRecord selectedRecord = this._searchRecords.Last(r => r.ID == rowID);
           // Stepping back from the newest match gives null. The search then wraps around to the
           // oldest match.
-          SummaryRecord nextRecord = this._searchRecords.PrevOrDefault(selectedRecord);
-          if (nextRecord == null)
+          SummaryRecord previousRecord = this._searchRecords.PrevOrDefault(selectedRecord);
+          if (previousRecord == null)
           {
             //存在しない場合は、最後の行をキーにして検索する
-            nextRecord = this._searchRecords.Last();
+            previousRecord = this._searchRecords.Last();
           }
           // SearchID must be set before OnSearch, because Search handlers read it to choose which
           // entry to show.
-          SearchID = nextRecord.ID; //前行のIDを設定
+          SearchID = previousRecord.ID; //前行のIDを設定
           this.OnSearch(new EventArgs());
           return;
         }
