@@ -355,8 +355,7 @@ namespace NorroRio.ProjectARC.Operation
         if (this._searchRecords.Any())
         {
           // With no row selected in the owner grid, "previous" starts from the oldest match.
-          SummaryRecord foundRecord = this._searchRecords.Last(); //最下行の要素を取得して再表示する
-          this.SearchID = foundRecord.ID;
+          this.SearchID = this._searchRecords.Last().ID; //最下行の要素を取得して再表示する
           this.OnSearch(new System.EventArgs());
         }
       }
@@ -428,8 +427,7 @@ namespace NorroRio.ProjectARC.Operation
       else
       {
         //表示している検索結果が一行も無い状態
-        SummaryRecord foundRecord = this._searchRecords.First(); //先頭の要素を取得して再表示する
-        this.SearchID = foundRecord.ID;
+        this.SearchID = this._searchRecords.First().ID; //先頭の要素を取得して再表示する
         this.OnSearch(new System.EventArgs());
       }
     }

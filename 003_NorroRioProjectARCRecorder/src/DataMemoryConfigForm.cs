@@ -674,8 +674,7 @@ namespace NorroRio.ProjectARC.Recorder
         if( !string.IsNullOrEmpty( directoryNameTextBox.Text ) ) {
           dialog.SelectedPath = directoryNameTextBox.Text;
         }
-        DialogResult dialogResult = dialog.ShowDialog();
-        if( dialogResult == DialogResult.OK ) {
+        if( dialog.ShowDialog() == DialogResult.OK ) {
           directoryNameTextBox.Text = dialog.SelectedPath;
         }
       }
