@@ -115,7 +115,7 @@ namespace NorroRio.ProjectARC.Controls
             {
                 // 3276.7 is the stored value that stands for the invalid state. C1EditorInitialize
                 // reads it back the same way.
-                _object.Value = 3276.7M;
+                _object.Value = EndCellObject.InvalidValue;
             }
             else
             {
@@ -138,7 +138,7 @@ namespace NorroRio.ProjectARC.Controls
                 return;
             }
             
-            if (_object.Value == 3276.7M)
+            if (_object.Value == EndCellObject.InvalidValue)
             {
                 // An invalid cell is shown with Value 0, not the stored 3276.7.
                 this.IsInvalid = true;
