@@ -170,8 +170,7 @@ namespace NorroRio.ProjectARC.Controls
         public void C1EditorUpdateBounds(Rectangle rc)
         {
             // Position and width follow the cell, but the editor keeps its own height.
-            Rectangle r = new Rectangle(rc.Left, rc.Top, rc.Width, this.Height);
-            this.Bounds = r;
+            this.Bounds = new Rectangle(rc.Left, rc.Top, rc.Width, this.Height);
         }
 
         public bool C1EditorValueIsValid()

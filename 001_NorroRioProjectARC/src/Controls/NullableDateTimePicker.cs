@@ -133,8 +133,7 @@ namespace NorroRio.ProjectARC.Controls
 		{
 			// Long, Short and Time patterns come from the current thread culture, so the displayed
 			// text follows that culture rather than a fixed pattern.
-			var currentCulture = Thread.CurrentThread.CurrentCulture;
-			var format = currentCulture.DateTimeFormat;
+			var format = Thread.CurrentThread.CurrentCulture.DateTimeFormat;
 			switch (this.Format)
 			{
 				case DateTimePickerFormat.Custom:
@@ -171,8 +170,7 @@ namespace NorroRio.ProjectARC.Controls
 			{
 				// The setter compares against the nullable value, so assigning null twice, or the
 				// same date again, does nothing and raises no event.
-				DateTime? currentValue = this.Value;
-				if (currentValue != value)
+				if (this.Value != value)
 				{
 					this.SetValue(value);
 				}

@@ -64,11 +64,9 @@ namespace NorroRio.ProjectARC.Controls
                 {
                     // This truncates toward zero rather than rounding, e.g. 1.239 with 2 places
                     // gives 123 and then 1.23.
-                    decimal i = Math.Truncate(d * pow);
-                    d = i / pow;
+                    d = Math.Truncate(d * pow) / pow;
 
-                    string nextDec = d.ToString();
-                    if (this.Text != nextDec)
+                    if (this.Text != d.ToString())
                     {
                         this.Text = d.ToString();
                     }

@@ -20,9 +20,7 @@ namespace NorroRio.ProjectARC.Controls
         /// </summary>
         protected override void OnItemClicked(ToolStripItemClickedEventArgs e)
         {
-            var item = e.ClickedItem;
-
-            if (item != null)
+            if (e.ClickedItem != null)
             {
                 this.Focus();
             }

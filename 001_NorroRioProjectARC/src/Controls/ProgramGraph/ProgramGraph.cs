@@ -263,8 +263,7 @@ namespace NorroRio.ProjectARC.Controls.ProgramGraph
                         , stepTime.Minutes);
                     }
 
-                    SizeF drawStrSize = g.MeasureString(drawStr, this.Font);
-                    label.Size = drawStrSize;
+                    label.Size = g.MeasureString(drawStr, this.Font);
                     label.DrawString = drawStr;
 
                     timeScaleLabels.Add(step, label);
@@ -433,8 +432,7 @@ namespace NorroRio.ProjectARC.Controls.ProgramGraph
                         , stepTime.Minutes);
                     }
 
-                    SizeF drawStrSize = g.MeasureString(drawStr, this.Font);
-                    label.Size = drawStrSize;
+                    label.Size = g.MeasureString(drawStr, this.Font);
                     label.DrawString = drawStr;
 
                     timeScaleLabels.Add(step, label);

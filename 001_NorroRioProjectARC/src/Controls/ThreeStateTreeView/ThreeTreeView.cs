@@ -77,8 +77,7 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView
             // expanded.
             if (VisualStyleRenderer.IsSupported && VisualStyleRenderer.IsElementDefined(glyph))
             {
-                var vsr = new VisualStyleRenderer(glyph);
-                vsr.DrawBackground(graphics, rectangle);
+                new VisualStyleRenderer(glyph).DrawBackground(graphics, rectangle);
             }
             else
                 using (Pen borderPen = new Pen(Color.Gray, 1))
@@ -149,12 +148,11 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView
                             // Evaluate whether parent has next node or not
                             if (ValidateParentNextNode(node, i + 1))
                             {
-                                var rectPt = node.Bounds;
                                 // The 19 and 10 are pixel offsets for the vertical connector of
                                 // the ancestor i+1 levels up. This formula must match the one in
                                 // the leaf branch below, or the lines of entries with and without
                                 // children will not line up.
-                                var distance = rectPt.Left - checkBoxRectangle.Width - 19 * (i + 1) - 10;
+                                var distance = node.Bounds.Left - checkBoxRectangle.Width - 19 * (i + 1) - 10;
                                 graphics.DrawLine(dashedLinePen,
                                     new Point(distance, bounds.Top + 1),
                                     new Point(distance, bounds.Bottom + 1));
@@ -235,10 +233,9 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView
 
             if (state.HasFlag(TreeNodeStates.Selected))
             {
-                var rect = node.Bounds;
                 // The highlight is widened by 7% past the node bounds so that the bold or
                 // differently measured text still fits. For example, a width of 100 becomes 107.
-                var rectangle = new Rectangle(rect.Left, node.Bounds.Top, (int)(node.Bounds.Width * 1.07), node.Bounds.Height);
+                var rectangle = new Rectangle(node.Bounds.Left, node.Bounds.Top, (int)(node.Bounds.Width * 1.07), node.Bounds.Height);
                 graphics.FillRectangle(SystemBrushes.Highlight, rectangle);
                 ControlPaint.DrawFocusRectangle(graphics, rectangle);
             }
@@ -284,19 +281,17 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView
                 // mode. In other modes only the background and the text are painted here.
                 if (this.DrawMode == TreeViewDrawMode.OwnerDrawAll)
                 {
-                    var rectPt = e.Node.Bounds;
                     // When check boxes are off, the rectangle is zero-sized. The expand button
                     // then sits directly left of the text, and the connector widths use a width of
                     // 0.
-                    var checkboxRectangle = new Rectangle(rectPt.Left - e.Bounds.Height, e.Bounds.Top, 0, 0);
+                    var checkboxRectangle = new Rectangle(e.Node.Bounds.Left - e.Bounds.Height, e.Bounds.Top, 0, 0);
                     if (this.CheckBoxes)
                     {
                         //draw checkbox
-                        var rectngl = e.Node.Bounds;
                         // The check box is a square as tall as the row and sits just left of the
                         // text. For example, with a 16-pixel row and text starting at x = 60, it
                         // covers 44 to 60.
-                        checkboxRectangle = new Rectangle(rectngl.Left - e.Bounds.Height, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
+                        checkboxRectangle = new Rectangle(e.Node.Bounds.Left - e.Bounds.Height, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
                         DrawCheckBox(node, e.Graphics, checkboxRectangle.Location);
                     }
                     //draw expandButtons
