@@ -319,7 +319,6 @@ namespace NorroRio.ProjectARC.Controls.ProgramGraph
                     while (++count <= stepIndex)
                     {
                         if (!prevLabel.Any())break;
-                        var posList = prevLabel;
                         // A label that shares the previous label's x position is never moved down,
                         // because DrawTrand skips drawing its text.
                         if (prevLabel.Any(r=>label.xPos != prevPos && !object.ReferenceEquals(step,r.Key) && label.Rectangle.IntersectsWith(new Rectangle((int)r.Value.Position.X, (int)r.Value.Position.Y, (int)r.Value.Size.Width, (int)r.Value.Size.Height))))
@@ -479,7 +478,6 @@ namespace NorroRio.ProjectARC.Controls.ProgramGraph
                     while (++count <= stepIndex)
                     {
                         if (!prevLabel.Any()) break;
-                        var posList = prevLabel;
                         if (prevLabel.Any(r => label.xPos != prevPos && !object.ReferenceEquals(step, r.Key) && label.Rectangle.IntersectsWith(new Rectangle((int)r.Value.Position.X, (int)r.Value.Position.Y, (int)r.Value.Size.Width, (int)r.Value.Size.Height))))
                         {
                             label.Position = new PointF(label.Position.X, (int)label.Position.Y + (int)label.Size.Height);
