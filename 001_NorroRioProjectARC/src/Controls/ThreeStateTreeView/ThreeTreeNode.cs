@@ -91,13 +91,13 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView{
             // Children that are not ThreeTreeNode are skipped, and so are their descendants.
             foreach (var node in this.Nodes)
             {
-                var node2 = node as ThreeTreeNode;
-                if (node2 == null) continue;
+                var childNode = node as ThreeTreeNode;
+                if (childNode == null) continue;
 
                 // The parent is set before its subtree, all the way down. Ancestors above this
                 // node are not updated.
-                node2.Checked = state;
-                node2.SetChildState(state);
+                childNode.Checked = state;
+                childNode.SetChildState(state);
             }
         }
         /// <summary>
@@ -149,15 +149,15 @@ namespace NorroRio.ProjectARC.Controls.ThreeStateTreeView{
 
             foreach (var node in this.Nodes)
             {
-                var node2 = node as ThreeTreeNode;
+                var childNode = node as ThreeTreeNode;
 
-                if (node2 != null)
+                if (childNode != null)
                 {
 
-                    var nullablestate = node2.ValidateCheckState();
+                    var nullablestate = childNode.ValidateCheckState();
                     // A child with its own ThreeTreeNode children reports the state worked out
                     // from them, not its stored Checked, so leaves decide the result.
-                    var resultstate = nullablestate ?? node2.Checked;
+                    var resultstate = nullablestate ?? childNode.Checked;
 
                     switch (resultstate)
                     {
