@@ -830,9 +830,12 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
         public IEnumerable<decimal> GetValueOfClient(IEnumerable<float> points)
         {
             var axisBounds = GetAxisBounds();
+            // Minimum and Maximum may be set in either order, as in GetPoints.
+            var minimum = Min(Minimum, Maximum);
+            var maximum = Max(Minimum, Maximum);
             foreach (var point in points)
             {
-                yield return TypePainter.GetValueOfPoint(axisBounds, point);
+                yield return TypePainter.GetValueOfPoint(minimum, maximum, axisBounds, point);
             }
         }
 
@@ -1184,12 +1187,10 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 }
             }
 
-            public decimal GetValueOfPoint(Rectangle axisBounds, float point)
+            public decimal GetValueOfPoint(decimal minimum, decimal maximum, Rectangle axisBounds, float point)
             {
                 var orientationPainter = _axis.OrientationPainter;
                 var sCoord = orientationPainter.PointFromClient(axisBounds, point);
-                var minimum = Min(_axis.Minimum, _axis.Maximum);
-                var maximum = Max(_axis.Minimum, _axis.Maximum);
                 int majorMinE = GetMajorMin(minimum, maximum);
                 int majorMaxE = GetMajorMax(minimum, maximum);
 
@@ -1316,15 +1317,13 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
                 return values.Select(r => orientationPainter.PointToClient(axisBounds, (float)(spanLength * (r - dMinimum))));
             }
 
-            public decimal GetValueOfPoint(Rectangle axisBounds, float point)
+            public decimal GetValueOfPoint(decimal minimum, decimal maximum, Rectangle axisBounds, float point)
             {
                 var orientationPainter = _axis.OrientationPainter;
                 var length = orientationPainter.GetAxisLength(axisBounds);
                 var sCoord = orientationPainter.PointFromClient(axisBounds, point);
                 // This is the inverse of the linear mapping. With 0 to 1000 on 200 px, an offset
                 // of 50 px returns 250.
-                var minimum = Min(_axis.Minimum, _axis.Maximum);
-                var maximum = Max(_axis.Minimum, _axis.Maximum);
                 return minimum + ((decimal)sCoord * (maximum - minimum) / length);
             }
         }
@@ -1536,7 +1535,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
 
             IEnumerable<float> GetPoints(decimal minimum, decimal maximum, Rectangle axisBounds, IEnumerable<double> values);
 
-            decimal GetValueOfPoint(Rectangle axisBounds, float point);
+            decimal GetValueOfPoint(decimal minimum, decimal maximum, Rectangle axisBounds, float point);
         }
         #endregion
     }
