@@ -295,14 +295,30 @@ namespace NorroRio.ProjectARC.Tests.Grid
                 Assert.Equal("Serial, Ethernet", editor.C1EditorFormat(value, null));
                 Assert.Equal("Non", editor.C1EditorFormat(DeviceCommType.Non, null));
 
-                // The first check event after Initialize is taken as part of filling the list and keeps
-                // the mask's state, so the item is checked twice.
-                editor.SetItemChecked(1, true);
+                // The first click after the list is filled already checks its item.
                 editor.SetItemChecked(1, true);
                 Assert.Equal(DeviceCommType.Serial | DeviceCommType.USB | DeviceCommType.Ethernet, editor.C1EditorGetValue());
 
                 editor.C1EditorKeyDownFinishEdit(new KeyEventArgs(Keys.Escape));
                 Assert.Equal(value, editor.C1EditorGetValue());
+            }
+        }
+
+        [Flags]
+        public enum Bits { A = 1, B = 2, AB = 3 }
+
+        [Fact]
+        public void FlagsEditorUncheckingAnItemClearsAllItsBitsEvenWhenOneIsClearedAlready()
+        {
+            FlexGridEx grid;
+            var editor = new FlagsEditor<Bits>(new[] { Bits.A, Bits.B, Bits.AB }, v => v.ToString());
+            using (Host(editor, out grid))
+            {
+                editor.C1EditorInitialize(Bits.AB, Attributes());
+                editor.SetItemChecked(0, false);
+                editor.SetItemChecked(2, false);
+
+                Assert.Equal((Bits)0, editor.C1EditorGetValue());
             }
         }
 

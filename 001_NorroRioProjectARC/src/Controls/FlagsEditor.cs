@@ -128,10 +128,9 @@ namespace NorroRio.ProjectARC.Controls
                     }
                     else if (e.NewValue == CheckState.Unchecked)
                     {
-                        // XOR clears the bit only because the item was checked before; for a key
-                        // spanning several bits, any bit not set would be turned on instead.
-                        // Example: mask 0b0110, key 0b0010 gives 0b0100.
-                        this._value = (int)this._value ^ (int)targetKey;
+                        // Clears every bit of the key, also those another item has cleared already.
+                        // Example: mask 0b0110, key 0b0011 gives 0b0100.
+                        this._value = (int)this._value & ~(int)targetKey;
                     }
                 }
             }
@@ -141,7 +140,7 @@ namespace NorroRio.ProjectARC.Controls
         {
             this.Items.Clear();
 
-            this._isInitialize = false; // 初期化をしていない.
+            this._isInitialize = true;  // 初期化中
 
             // 列挙型の要素を表示する.
             foreach (T item in this._targets)
@@ -156,7 +155,7 @@ namespace NorroRio.ProjectARC.Controls
                 System.Windows.Forms.CheckState result = ((int)value & (int)target) == (int)target ? System.Windows.Forms.CheckState.Checked : System.Windows.Forms.CheckState.Unchecked;
                 this.Items.Add(this._converter.Invoke(item), result);   // リストへ追加
             }
-            this._isInitialize = true;              // 初期化できた
+            this._isInitialize = false;             // 初期化完了
         }
         #endregion
 
