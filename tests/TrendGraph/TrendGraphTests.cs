@@ -124,6 +124,17 @@ namespace NorroRio.ProjectARC.Tests.TrendGraph
         }
 
         [Fact]
+        public void ATimeAxisWithNoGraphListeningTakesItsTypeStartAndCount()
+        {
+            var axis = new AxisTime(new NorroRio.ProjectARC.Controls.TrendGraph.TrendGraph());
+            axis.AxisType = AxisTimeType.DataCount;
+            axis.StartTime = GraphFixture.T0;
+            axis.DataCount = 10;
+
+            Assert.Equal(GraphFixture.T0.AddMinutes(10), axis.GetNormalizeEnd());
+        }
+
+        [Fact]
         public void VerticalGraphPutsTheTimeAxisLeftAndTheValueAxesAboveAndBelow()
         {
             using (var f = new GraphFixture(Orientation.Vertical))

@@ -68,9 +68,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             AxisTypeChanged(this, e);
           }
           OnPropertyChanged(new PropertyChangedEventArgs(false));
-          // Raised directly rather than through OnScrollSpanChanged, so this throws when no
-          // handler is attached.
-          ScrollSpanChanged(this, EventArgs.Empty);
+          OnScrollSpanChanged(EventArgs.Empty);
         }
         /// <summary>
         /// <see cref="AxisType"/>プロパティが<see cref="AxisTimeType.DataCount" />であるときに、定数値DefaultStartTimeを取得します。
@@ -121,9 +119,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
             StartTimeChanged(this, e);
           }
           OnPropertyChanged(new PropertyChangedEventArgs(false));
-          // Raised directly, like in OnAxisTypeChanged, so this needs a ScrollSpanChanged handler
-          // to be attached.
-          ScrollSpanChanged(this, EventArgs.Empty);
+          OnScrollSpanChanged(EventArgs.Empty);
         }
 
         private int _dataCount = DefaultDataCount;
@@ -163,9 +159,7 @@ namespace NorroRio.ProjectARC.Controls.TrendGraph
           OnPropertyChanged(new PropertyChangedEventArgs(false));
           if (AxisType == AxisTimeType.DataCount)
           {
-            // Raised directly here, while the interval and end-time handlers go through
-            // OnScrollSpanChanged.
-            ScrollSpanChanged(this, EventArgs.Empty);
+            OnScrollSpanChanged(EventArgs.Empty);
           }
         }
 
