@@ -76,6 +76,21 @@ namespace NorroRio.ProjectARC.Tests.Library
             Assert.False(unsigned.AllowMinus);
             unsigned.SetValue(-1.0, 0);
             Assert.Equal(65535, unsigned.GetValue());
+
+            // The file's numbers take a dot whatever the culture.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var record = ParameterRecord.Parse("8,,,25.5,,-10.5,,100.5,,1,");
+                Assert.Equal(25.5, record.Value);
+                Assert.Equal(-10.5, record.Minimum);
+                Assert.Equal(100.5, record.Maximum);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

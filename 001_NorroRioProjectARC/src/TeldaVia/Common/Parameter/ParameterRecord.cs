@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using TeldaVia.Common.Properties;
 using System.Linq;
@@ -368,7 +369,7 @@ namespace TeldaVia.Common.Parameter
             try
             {
                 // A wrong field count returns null. Malformed numbers throw FormatException or
-                // OverflowException to the caller, and double.Parse follows the current culture.
+                // OverflowException to the caller. Decimal numbers are read with a dot in any culture.
                 return ParseV1(contents);
             }
             catch (Exception)
@@ -414,13 +415,13 @@ namespace TeldaVia.Common.Parameter
                 record.MinimumReference = string.IsNullOrEmpty(contents[4]) ? (int?)null : int.Parse(contents[4]);
                 // The scaled value is truncated to int, so floating error can drop a unit: 0.29
                 // with 2 places gives 28.999999999999996, stored as 28.
-                record.Minimum = double.Parse(contents[5]);
+                record.Minimum = double.Parse(contents[5], CultureInfo.InvariantCulture);
                 record.MaximumReference = string.IsNullOrEmpty(contents[6]) ? (int?)null : int.Parse(contents[6]);
-                record.Maximum = double.Parse(contents[7]);
+                record.Maximum = double.Parse(contents[7], CultureInfo.InvariantCulture);
             }
             record.StatusReference = string.IsNullOrEmpty(contents[10]) ? (int?)null : int.Parse(contents[10]);
 
-            double? defualt = String.IsNullOrEmpty(contents[3]) ? (double?)null : double.Parse(contents[3]);
+            double? defualt = String.IsNullOrEmpty(contents[3]) ? (double?)null : double.Parse(contents[3], CultureInfo.InvariantCulture);
             // Any negative default or limit makes the raw bytes signed. With no limits, the limits
             // read 0 and only the default decides. A line with no negatives reads Data unsigned.
             record.AllowMinus = (defualt.HasValue && defualt.Value < 0) || (record.Maximum < 0) || (record.Minimum < 0);
