@@ -41,6 +41,12 @@ namespace NorroRio.ProjectARC.Tests.Controls
                 Press(picker, Keys.Delete);
                 Assert.Null(picker.Value);
                 Assert.True(changes >= 2);
+
+                // Closing the calendar on an empty picker takes the date shown and tells of it.
+                changes = 0;
+                typeof(NullableDateTimePicker).GetMethod("OnCloseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { EventArgs.Empty });
+                Assert.NotNull(picker.Value);
+                Assert.Equal(1, changes);
             }
         }
 

@@ -517,10 +517,11 @@ namespace NorroRio.ProjectARC.Controls
 			// 選択時に日付が表示されるように戻す
 			if (this.IsNull)
 			{
-				// Choosing from the calendar makes the picker non-null again, even if the same
-				// date was picked and no ValueChanged fired.
+				// Choosing from the calendar makes the picker non-null again, and ValueChanged
+				// is raised by hand, as the same date may have been picked.
 				base.CustomFormat = this.GetFormat();
 				this.IsNull = false;
+				this.OnValueChanged(EventArgs.Empty);
 			}
 		}
 
